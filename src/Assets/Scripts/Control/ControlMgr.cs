@@ -1,0 +1,19 @@
+using UnityEngine;
+
+/// <summary>
+/// 控制中心：场景中"ControlMgr"物体上的脚本，启动时创建各个管理器
+/// </summary>
+public class ControlMgr : MonoBehaviour
+{
+    public DBMgr m_DBMgr;
+    public EventMgr m_EventMgr;
+    public AlertMgr m_AlertMgr;
+
+    void Awake()
+    {
+        ViewBase.m_ControlMgr = this;
+        m_EventMgr = new EventMgr();
+        m_DBMgr = new DBMgr();
+        m_AlertMgr = gameObject.AddComponent<AlertMgr>();
+    }
+}

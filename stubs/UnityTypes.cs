@@ -1,0 +1,47 @@
+// Stand-in for the Unity engine's value types and static services (Vector, Color, Mathf, Time, Debug, Resources).
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public struct Vector3
+    {
+        public float x, y, z;
+        public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
+        public Vector3(float x, float y) : this(x, y, 0f) { }
+        public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
+        public static Vector3 one { get { return new Vector3(1, 1, 1); } }
+        public float this[int i] { get { return i == 0 ? x : i == 1 ? y : z; } }
+        public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
+        public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
+        public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
+        public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
+        public override string ToString() { return string.Format("({0:F1}, {1:F1}, {2:F1})", x, y, z); }
+    }
+
+    public static class Mathf
+    {
+        public const float Deg2Rad = (float)(Math.PI / 180.0);
+    }
+
+    public static class Time
+    {
+        public static float deltaTime { get; internal set; }
+    }
+
+    public static class Debug
+    {
+        public static void Log(object message) { Console.WriteLine(message); }
+        public static void LogError(object message) { Console.Error.WriteLine(message); }
+    }
+
+    public static class Resources
+    {
+        internal static readonly Dictionary<string, Object> s_Assets = new Dictionary<string, Object>();
+        public static Object Load(string path)
+        {
+            Object asset;
+            return s_Assets.TryGetValue(path, out asset) ? asset : null;
+        }
+    }
+}
