@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -28,5 +31,51 @@ public abstract class GameTest
     protected T OpenAlert<T>() where T : Component
     {
         return m_Ctrl.GetComponentInChildren<T>();
+    }
+}
+
+/// <summary>
+/// A game whose WebHelper and ResHelper settings point at a game server stand-in and a resource folder of the test's own.
+/// </summary>
+public abstract class ServerTest : GameTest, IDisposable
+{
+    protected readonly GameServer m_Server = new GameServer();
+    protected readonly List<string> m_Events = new List<string>();
+    private readonly string m_Res = Path.Combine(Path.GetTempPath(), "res" + Guid.NewGuid().ToString("N"));
+
+    protected ServerTest()
+    {
+        m_Server.Start();
+        m_Ctrl.m_WebHelper.m_ServerUrl = m_Server.Url;
+        m_Ctrl.m_ResHelper.m_ResPath = m_Res;
+    }
+
+    /// <summary>Records the events sent with their first parameter, as "Event:parameter".</summary>
+    protected void Listen(params EM_GAMEEVENT[] ids)
+    {
+        EventRecorder recorder = new EventRecorder { m_Log = m_Events };
+        foreach (EM_GAMEEVENT id in ids) m_Ctrl.m_EventMgr.F_RegisterEvent(id, recorder);
+    }
+
+    protected void PutRes(string pack, string name, string text)
+    {
+        Directory.CreateDirectory(Path.Combine(m_Res, pack));
+        File.WriteAllText(Path.Combine(m_Res, pack, name), text);
+    }
+
+    public void Dispose()
+    {
+        m_Server.Stop();
+        if (Directory.Exists(m_Res)) Directory.Delete(m_Res, true);
+    }
+
+    private class EventRecorder : EventHandler
+    {
+        public List<string> m_Log;
+
+        public void HandleEventMsg(EM_GAMEEVENT id, string p1, string p2)
+        {
+            m_Log.Add(id + ":" + p1);
+        }
     }
 }

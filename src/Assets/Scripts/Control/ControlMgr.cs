@@ -8,6 +8,8 @@ public class ControlMgr : MonoBehaviour
     public DBMgr m_DBMgr;
     public EventMgr m_EventMgr;
     public AlertMgr m_AlertMgr;
+    public ResHelper m_ResHelper;
+    public WebHelper m_WebHelper;
 
     void Awake()
     {
@@ -15,5 +17,7 @@ public class ControlMgr : MonoBehaviour
         m_EventMgr = new EventMgr();
         m_DBMgr = new DBMgr();
         m_AlertMgr = gameObject.AddComponent<AlertMgr>();
+        m_ResHelper = new ResHelper();
+        m_WebHelper = new WebHelper();
     }
 }

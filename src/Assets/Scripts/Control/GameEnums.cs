@@ -88,3 +88,51 @@ public enum EM_AlertRetVal
     Cancel,
     forgo,
 }
+
+/// <summary>
+/// 特殊图标
+/// </summary>
+public enum EM_SoltsIconInfo
+{
+    icon_bonus = 11,
+    icon_scattee = 12,
+}
+
+/// <summary>
+/// 机器的玩法类型
+/// </summary>
+public enum EM_SlotsGameStyle
+{
+    LongIcon = 1,
+}
+
+/// <summary>
+/// 小游戏类型
+/// </summary>
+public enum EM_MiniGameType
+{
+    Selectlimit,
+    SelectSame,
+    SelectMutli,
+}
+
+/// <summary>
+/// 小游戏开始窗口类型
+/// </summary>
+public enum EM_GameStartWin
+{
+}
+
+/// <summary>
+/// 小游戏选择框类型
+/// </summary>
+public enum EM_GameBox
+{
+}
+
+/// <summary>
+/// 小游戏结束窗口类型
+/// </summary>
+public enum EM_GameEndWin
+{
+}

@@ -8,6 +8,9 @@ using System.IO;
 public class DBMgr
 {
     public LevelDB m_LvDB = new LevelDB();
+    public SlotsMachineDB m_slotsDB = new SlotsMachineDB();
+    public RedoubleDB m_RedoubleDB = new RedoubleDB();
+    public FriendGiftDB m_FriendGiftDB = new FriendGiftDB();
 
     private Dictionary<int, string> m_StrDic;
 

@@ -1,0 +1,137 @@
+// Stand-in for the game server: HTTP on 127.0.0.1, one POST a request (the path is the request's name, the
+// parameters a form), answering in the XML the game parses, computed from a small state the host can seed.
+using System;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Web;
+
+public class GameServer
+{
+    public class Gift
+    {
+        public int Index;
+        public string GiftId;
+        public string FromFBId;
+        public bool CanBack;
+        public int Type;
+        public long Value;
+    }
+
+    /// <summary>A machine's pick game: the reveal order and the end flag, as the server decides them.</summary>
+    public class MiniGame
+    {
+        public string Num;
+        public string EndFlag;
+    }
+
+    public long Chips;
+    public int SendGiftNum;
+    public List<Gift> Gifts = new List<Gift>();
+    public List<string> SentGiftTo = new List<string>();
+    public List<string> Invited = new List<string>();
+    public Dictionary<int, MiniGame> MiniGames = new Dictionary<int, MiniGame>();
+
+    public string Url { get; private set; }
+    private HttpListener m_Listener;
+
+    public void Start(int port = 0)
+    {
+        if (port == 0)
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+        }
+        Url = "http://127.0.0.1:" + port + "/";
+        m_Listener = new HttpListener();
+        m_Listener.Prefixes.Add(Url);
+        m_Listener.Start();
+        new Thread(Serve) { IsBackground = true }.Start();
+    }
+
+    public void Stop()
+    {
+        m_Listener.Close();
+    }
+
+    private void Serve()
+    {
+        while (m_Listener.IsListening)
+        {
+            HttpListenerContext context;
+            try { context = m_Listener.GetContext(); }
+            catch (HttpListenerException) { return; }
+            catch (ObjectDisposedException) { return; }
+            NameValueCollection form = HttpUtility.ParseQueryString(new StreamReader(context.Request.InputStream).ReadToEnd());
+            string answer;
+            lock (this) answer = Answer(context.Request.Url.AbsolutePath.Trim('/'), form);
+            byte[] body = Encoding.UTF8.GetBytes(answer);
+            context.Response.StatusCode = answer == null ? 404 : 200;
+            context.Response.OutputStream.Write(body ?? new byte[0], 0, body?.Length ?? 0);
+            context.Response.Close();
+        }
+    }
+
+    private string Answer(string name, NameValueCollection form)
+    {
+        switch (name)
+        {
+            case "getGiftList":
+                return "<root>" + string.Concat(Gifts.Select(g => string.Format(
+                    "<gift index=\"{0}\" glid=\"{1}\" fid=\"{2}\" ptype=\"{3}\" value=\"{4}\" gtype=\"{5}\"/>",
+                    g.Index, g.GiftId, g.FromFBId, g.CanBack ? 0 : 1, g.Value, g.Type))) + "</root>";
+            case "getSendGift":
+                if (SendGiftNum <= 0 || string.IsNullOrEmpty(form["fid"])) return "<result suc=\"1\"/>";
+                SendGiftNum--;
+                SentGiftTo.AddRange(form["fid"].Split(','));
+                return "<result suc=\"0\"/>";
+            case "getCollectGift":
+                Gift gift = Gifts.FirstOrDefault(g => g.GiftId == form["gid"]);
+                if (gift != null)
+                {
+                    Gifts.Remove(gift);
+                    Chips += gift.Value;
+                }
+                return string.Format("<result suc=\"{0}\" plg=\"{1}\"/>", gift != null ? 0 : 1, Chips);
+            case "isSendGift":
+                return string.Format("<root><gif num=\"{0}\"/></root>", SendGiftNum);
+            case "getInviteFriend":
+                Invited.AddRange(form["invite"].Split(','));
+                return "<result suc=\"0\"/>";
+            case "speacial":
+                MiniGame game;
+                if (!MiniGames.TryGetValue(int.Parse(form["sid"]), out game)) return "<root/>";
+                string[] scenes = game.Num.Split('|'), ends = game.EndFlag.Split('|');
+                long win = scenes.Select((s, i) => Pay(s.Split(','), int.Parse(ends[i]))).Sum();
+                Chips += win;
+                return string.Format("<result num=\"{0}\" endFlag=\"{1}\" win=\"{2}\" gold=\"{3}\"/>", game.Num, game.EndFlag, win, Chips);
+        }
+        return null;
+    }
+
+    /// <summary>
+    /// What a pick game pays: picks are taken in order until the end flag's pick; a "P_n" token moves the end
+    /// flag to n, an "M_k" token only shows a multiplier.
+    /// </summary>
+    private static long Pay(string[] tokens, int endFlag)
+    {
+        long win = 0;
+        for (int pick = 0; pick < tokens.Length && pick <= endFlag; pick++)
+        {
+            string[] p = tokens[pick].Split('_');
+            if (p.Length == 2)
+            {
+                if (p[0] == "P") endFlag = int.Parse(p[1]);
+            }
+            else win += long.Parse(tokens[pick]);
+        }
+        return win;
+    }
+}
