@@ -217,3 +217,21 @@ namespace UnityEngine
         }
     }
 }
+
+namespace UnityEngine
+{
+    /// <summary>Plays a clip: it is playing from Play until Stop, or until the clip's length has passed unless it loops.</summary>
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip;
+        public bool loop;
+        [NonSerialized] private float m_StartTime = float.NaN;
+
+        public void Play() { m_StartTime = EngineHost.s_Now; }
+        public void Stop() { m_StartTime = float.NaN; }
+        public bool isPlaying
+        {
+            get { return !float.IsNaN(m_StartTime) && (loop || EngineHost.s_Now < m_StartTime + clip.length); }
+        }
+    }
+}

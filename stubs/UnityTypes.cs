@@ -32,6 +32,24 @@ namespace UnityEngine
         public Color(float r, float g, float b) : this(r, g, b, 1f) { }
     }
 
+    /// <summary>Placeholder for a picture: it keeps its name and size, not its pixels.</summary>
+    public class Texture2D : Object
+    {
+        public int width, height;
+        public Texture2D(int width, int height) { this.width = width; this.height = height; }
+    }
+
+    public class Material : Object
+    {
+        public Texture2D mainTexture;
+    }
+
+    /// <summary>Placeholder for a sound: it keeps its name and length, not its samples.</summary>
+    public class AudioClip : Object
+    {
+        public float length = 1f;
+    }
+
     public static class Mathf
     {
         public const float Deg2Rad = (float)(Math.PI / 180.0);

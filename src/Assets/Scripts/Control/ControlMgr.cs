@@ -10,6 +10,8 @@ public class ControlMgr : MonoBehaviour
     public AlertMgr m_AlertMgr;
     public ResHelper m_ResHelper;
     public WebHelper m_WebHelper;
+    public AtlasMgr m_AtlasMgr;
+    public SoundMgr m_SoundMgr;
 
     void Awake()
     {
@@ -19,5 +21,7 @@ public class ControlMgr : MonoBehaviour
         m_AlertMgr = gameObject.AddComponent<AlertMgr>();
         m_ResHelper = new ResHelper();
         m_WebHelper = new WebHelper();
+        m_AtlasMgr = new AtlasMgr();
+        m_SoundMgr = new SoundMgr();
     }
 }

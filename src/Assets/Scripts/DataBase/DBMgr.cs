@@ -11,6 +11,8 @@ public class DBMgr
     public SlotsMachineDB m_slotsDB = new SlotsMachineDB();
     public RedoubleDB m_RedoubleDB = new RedoubleDB();
     public FriendGiftDB m_FriendGiftDB = new FriendGiftDB();
+    public SettingDB m_SettingDB = new SettingDB();
+    public RaceDB m_RaceDB = new RaceDB();
 
     private Dictionary<int, string> m_StrDic;
 
