@@ -51,4 +51,96 @@ public class UIAtlas : MonoBehaviour
     {
         return spriteList.Find(s => s.name == name);
     }
+
+    public BetterList<string> GetListOfSprites()
+    {
+        BetterList<string> list = new BetterList<string>();
+        foreach (Sprite s in spriteList) list.Add(s.name);
+        return list;
+    }
+}
+
+public class BetterList<T>
+{
+    private readonly List<T> m_Items = new List<T>();
+    public void Add(T item) { m_Items.Add(item); }
+    public bool Contains(T item) { return m_Items.Contains(item); }
+}
+
+/// <summary>A bar filled to sliderValue (0 to 1).</summary>
+public class UISlider : MonoBehaviour
+{
+    private float m_Value;
+    public float sliderValue
+    {
+        get { return m_Value; }
+        set { m_Value = Mathf.Clamp01(value); }
+    }
+}
+
+/// <summary>A scroll bar whose thumb stands at scrollValue (0 to 1).</summary>
+public class UIScrollBar : MonoBehaviour
+{
+    private float m_Value;
+    public float scrollValue
+    {
+        get { return m_Value; }
+        set { m_Value = Mathf.Clamp01(value); }
+    }
+}
+
+/// <summary>
+/// A tween: while enabled it runs from "from" (0) to "to" (1) over duration seconds, or back when played in
+/// reverse; at the end it turns itself off and sends callWhenFinished to eventReceiver.
+/// </summary>
+public abstract class UITweener : MonoBehaviour
+{
+    public float duration = 1f;
+    public GameObject eventReceiver;
+    public string callWhenFinished;
+    private float m_Factor;
+    private float m_Direction = 1f;
+
+    public void Play(bool forward)
+    {
+        m_Direction = forward ? 1f : -1f;
+        enabled = true;
+    }
+
+    /// <summary>Goes back to where the present direction starts.</summary>
+    public void Reset()
+    {
+        m_Factor = m_Direction > 0f ? 0f : 1f;
+        Sample(m_Factor);
+    }
+
+    void Update()
+    {
+        m_Factor = Mathf.Clamp01(duration > 0f ? m_Factor + m_Direction * Time.deltaTime / duration : (m_Direction + 1f) / 2f);
+        Sample(m_Factor);
+        if (m_Factor == (m_Direction > 0f ? 1f : 0f))
+        {
+            enabled = false;
+            if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished)) eventReceiver.SendMessage(callWhenFinished);
+        }
+    }
+
+    protected abstract void Sample(float factor);
+}
+
+public class TweenPosition : UITweener
+{
+    public Vector3 from, to;
+    protected override void Sample(float factor) { transform.localPosition = from + (to - from) * factor; }
+}
+
+/// <summary>Fades the widget on its object.</summary>
+public class TweenAlpha : UITweener
+{
+    public float from = 1f, to = 1f;
+    protected override void Sample(float factor)
+    {
+        UIWidget widget = GetComponent<UIWidget>();
+        if (widget != null) widget.alpha = from + (to - from) * factor;
+    }
 }

@@ -105,6 +105,12 @@ namespace UnityEngine
         public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(); }
         public void SendMessage(string methodName, object value = null) { gameObject.SendMessage(methodName, value); }
+
+        /// <summary>SendMessage to this object, then to each of its parents up to the root.</summary>
+        public void SendMessageUpwards(string methodName, object value = null)
+        {
+            for (Transform t = transform; t is object; t = t.parent) t.gameObject.SendMessage(methodName, value);
+        }
     }
 
     public class Behaviour : Component
@@ -169,7 +175,7 @@ namespace UnityEngine
             Transform t = this;
             foreach (string part in path.Split('/'))
             {
-                t = t.m_Children.FirstOrDefault(c => c.name == part && !c.m_Destroyed);
+                t = t.m_Children.FirstOrDefault(c => c.gameObject.name == part && !c.m_Destroyed);
                 if (t is null) return null;
             }
             return t;
@@ -232,6 +238,49 @@ namespace UnityEngine
         public bool isPlaying
         {
             get { return !float.IsNaN(m_StartTime) && (loop || EngineHost.s_Now < m_StartTime + clip.length); }
+        }
+    }
+}
+
+namespace UnityEngine
+{
+    public class Collider : Component
+    {
+        public bool enabled = true;
+    }
+
+    public class BoxCollider : Collider
+    {
+    }
+
+    public struct AnimatorStateInfo
+    {
+        /// <summary>How many lengths (one second each) of the state have played.</summary>
+        public float normalizedTime;
+    }
+
+    /// <summary>
+    /// Plays the state machine's states: a bool set true starts the state it leads to from its beginning; while
+    /// enabled, the state's time runs at speed. The host steps it each frame like a behaviour.
+    /// </summary>
+    public class Animator : MonoBehaviour
+    {
+        public float speed = 1f;
+        private float m_StateTime;
+
+        public void SetBool(string name, bool value)
+        {
+            if (value) m_StateTime = 0f;
+        }
+
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+        {
+            return new AnimatorStateInfo { normalizedTime = m_StateTime };
+        }
+
+        void Update()
+        {
+            m_StateTime += Time.deltaTime * speed;
         }
     }
 }

@@ -53,6 +53,8 @@ namespace UnityEngine
     public static class Mathf
     {
         public const float Deg2Rad = (float)(Math.PI / 180.0);
+        public static float Clamp01(float value) { return Math.Max(0f, Math.Min(1f, value)); }
+        public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
     }
 
     public static class Time

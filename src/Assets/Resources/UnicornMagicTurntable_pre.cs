@@ -1,8 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Obnotro.GameFrame;
-using Obnotro.Util;
-using Obnotro.Proto4;
 using System;
 
 public class UnicornMagicTurntable_pre : ViewBase, EventHandler {

@@ -1,7 +1,4 @@
 using UnityEngine;
-using Obnotro.GameFrame;
-using Obnotro.Util;
-using Obnotro.Proto4;
 using System;
 
 public class VampireMoneyPlayer_pre : ViewBase, EventHandler {

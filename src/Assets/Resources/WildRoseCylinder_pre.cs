@@ -1,7 +1,4 @@
 using UnityEngine;
-using Obnotro.GameFrame;
-using Obnotro.Util;
-using Obnotro.Proto4;
 
 
 public class WildRoseCylinder_pre : ViewBase {

@@ -136,3 +136,13 @@ public enum EM_GameBox
 public enum EM_GameEndWin
 {
 }
+
+/// <summary>
+/// 摇奖结果的中奖类型
+/// </summary>
+public enum EM_RewardStyle
+{
+    goldAndSpecial,
+    SpecialReward,
+    PROGRESSIVE_NO_BONUS,
+}

@@ -33,4 +33,6 @@ public class DBMgr
         string str;
         return m_StrDic.TryGetValue(Id, out str) ? str : string.Empty;
     }
+
+    public RewardConfig m_RewardConfig = new RewardConfig();
 }

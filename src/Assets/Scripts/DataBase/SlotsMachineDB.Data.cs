@@ -263,4 +263,89 @@ public partial class SlotsMachineDB : DataBase
             }
         }
     }
+
+    //下注和附加玩法
+    /// <summary>
+    /// 当前的下注倍数
+    /// </summary>
+    public float m_selMult = 1f;
+
+    /// <summary>
+    /// 免费摇奖前的下注倍数
+    /// </summary>
+    public float m_selMultLast = 1f;
+
+    /// <summary>
+    /// 免费摇奖中使用的下注倍数，0为不换
+    /// </summary>
+    public float FreeSpinMult;
+
+    /// <summary>
+    /// 收集条：本次收集图标的格子、收集的进度、奖励的档位(1到5)和奖励的金币
+    /// </summary>
+    public List<string> TopCollectIconPos = new List<string>();
+    public float NowTopCollectNum;
+    public float AllTopCollectNum = 1f;
+    public int RewardTopCollectNum;
+    public int StartRewardTopCollectNum;
+    public long RewardCoins;
+
+    public float V_SelMult
+    {
+        get { return m_selMult; }
+    }
+
+    /// <summary>
+    /// 一次摇奖的花费：下注倍数 × 机器的OpenRule
+    /// </summary>
+    public long V_PlayCost { get; private set; }
+
+    /// <summary>
+    /// 剩余的免费摇奖次数
+    /// </summary>
+    public int V_FreeSpinNum { get; set; }
+
+    public EM_RewardStyle V_RewardStyle { get; set; }
+
+    /// <summary>
+    /// 收集条的样式("DiamondBar"、"ArcticBar"、"TellersBar"、"WalletBar"、"GeniesBar"、"HattersBar")和本次收集的格子
+    /// </summary>
+    public string V_DiamondBarName { get; set; } = string.Empty;
+    public List<int> V_DiamondList { get; set; } = new List<int>();
+    public int V_IconNowNum { get; set; }
+    public int V_IconFullNum { get; set; }
+    public int V_IconFullNumOld { get; set; }
+    public float V_IconBonus { get; set; }
+
+    public string V_JackPotBarName { get; set; } = string.Empty;
+    public string V_AllJackPotBonusType { get; set; } = string.Empty;
+
+    /// <summary>
+    /// 标题图片名，和轮换显示的标题图片名(逗号分隔)
+    /// </summary>
+    public string V_BgTitle { get; set; } = string.Empty;
+    public string V_BgTitleList { get; set; } = string.Empty;
+
+    /// <summary>
+    /// 免费摇奖中固定的格子
+    /// </summary>
+    public List<string> V_UnicornMagicManList { get; set; } = new List<string>();
+
+    /// <summary>
+    /// 重新计算摇奖的花费，通知下注变化
+    /// </summary>
+    public void costNeedUseInfo()
+    {
+        V_PlayCost = (long)(m_selMult * m_NowMission.OpenRule);
+        m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.slotsInfoChange);
+    }
+
+    /// <summary>
+    /// 玩家选择下注倍数
+    /// </summary>
+    public void F_SetPlayerBet(float Bet)
+    {
+        m_selMult = Bet;
+        costNeedUseInfo();
+    }
 }

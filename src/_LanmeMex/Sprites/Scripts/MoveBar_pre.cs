@@ -91,6 +91,7 @@ public class MoveBar_pre : ViewBase, EventHandler
     void InitWildSpritePoint()
     {
         m_IsPlayedDiamondStartEff = false;
+        m_IsPlayedDiamondFinishEff = false;
         PlayDiamondStartEff();
         foreach (string sprPos in m_ControlMgr.m_DBMgr.m_slotsDB.TopCollectIconPos)
         {
@@ -283,6 +284,7 @@ public class MoveBar_pre : ViewBase, EventHandler
     {
         if (m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != 0 && !m_IsPlayedDiamondFinishEff)
         {
+            m_IsPlayedDiamondFinishEff = true;
             m_DiamondFinishSource = m_ControlMgr.m_SoundMgr.F_PlayNewAudioClip(m_DiamondFinishAudio, false);
         }
     }

@@ -1,6 +1,4 @@
 using UnityEngine;
-using super;
-using UnityEngine.Events;
 
 public class IndiaTreasureImg_pre : ViewBase
 {

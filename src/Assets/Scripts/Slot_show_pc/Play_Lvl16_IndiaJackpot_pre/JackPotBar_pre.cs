@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using super;
 
 
 public class JackPotBar_pre : ViewBase, EventHandler

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using super;
 
 public class GloriousPlay_pre : ViewBase, EventHandler 
 {

@@ -1,0 +1,100 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+/// <summary>An alert whose panel is not in the project: it keeps the parameter it was opened with.</summary>
+public class ParamAlert : MonoBehaviour, AlertHandler
+{
+    public string m_Param;
+    public void F_ShowAlert(string Parameter) { m_Param = Parameter; }
+}
+
+/// <summary>
+/// A machine "Reels" of five reels of three cells (100 x 100, cell 0 at (-200, 100)), bet 2 at OpenRule 25,
+/// whose add-ons start from the scene's "SlotsAndReward" object.
+/// </summary>
+public abstract class AddOnTest : ServerTest
+{
+    protected readonly MissionDB.MissionInfo m_Mission = new MissionDB.MissionInfo { name = "Reels", OpenRule = 25 };
+
+    protected SlotsMachineDB Slots { get { return m_Ctrl.m_DBMgr.m_slotsDB; } }
+    protected SlotsAndRewardMgr AddOns { get { return GameObject.Find("SlotsAndReward").GetComponent<SlotsAndRewardMgr>(); } }
+
+    protected AddOnTest()
+    {
+        Slots.V_NowMission = m_Mission;
+        Slots.V_IconEachRow = new List<int> { 3, 3, 3, 3, 3 };
+        Slots.V_RowPexW = 100;
+        Slots.V_RowPexL = 300;
+        Slots.F_SetPlayerBet(2);
+    }
+
+    /// <summary>The scene's "SlotsAndReward" object with the add-on prefab; returns the add-on once started.</summary>
+    protected T StartAddOn<T>(T prefab) where T : Component
+    {
+        GameObject go = new GameObject("SlotsAndReward");
+        go.tag = "SlotsAndReward";
+        go.AddComponent<SlotsAndRewardMgr>().AddOnPres = new[] { prefab.gameObject };
+        EngineHost.Step();
+        EngineHost.Step();
+        return go.GetComponentInChildren<T>();
+    }
+
+    protected void Send(EM_GAMEEVENT id, string p1 = null, string p2 = null)
+    {
+        m_Ctrl.m_EventMgr.SendEvent(id, p1, p2);
+    }
+
+    protected static T Prefab<T>() where T : Component
+    {
+        return EngineHost.MakePrefab<T>(typeof(T).Name);
+    }
+
+    /// <summary>A prefab of plain art: inactive children of the given names.</summary>
+    protected static GameObject Art(string name, params string[] children)
+    {
+        GameObject go = new GameObject(name);
+        Kids(go, children);
+        EngineHost.PutResource("Art/" + name, go);
+        return go;
+    }
+
+    /// <summary>Inactive children of the given names.</summary>
+    protected static GameObject[] Kids(object parent, params string[] names)
+    {
+        Transform p = parent as Transform ?? (parent as GameObject ?? ((Component)parent).gameObject).transform;
+        return names.Select(n =>
+        {
+            GameObject c = new GameObject(n);
+            c.transform.parent = p;
+            c.SetActive(false);
+            return c;
+        }).ToArray();
+    }
+
+    protected static T[] Kids<T>(object parent, int count) where T : Component
+    {
+        return Kids(parent, Enumerable.Range(0, count).Select(i => typeof(T).Name + i).ToArray())
+            .Select(g => { g.SetActive(true); return g.AddComponent<T>(); }).ToArray();
+    }
+
+    /// <summary>A PNG of that size in the machine's pack (only its header: the placeholder keeps the size).</summary>
+    protected void PutPng(string name, int width, int height)
+    {
+        byte[] head = new byte[24];
+        new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }.CopyTo(head, 0);
+        for (int i = 0; i < 4; i++)
+        {
+            head[19 - i] = (byte)(width >> (8 * i));
+            head[23 - i] = (byte)(height >> (8 * i));
+        }
+        Directory.CreateDirectory(Path.Combine(m_Ctrl.m_ResHelper.m_ResPath, "Reels"));
+        File.WriteAllBytes(Path.Combine(m_Ctrl.m_ResHelper.m_ResPath, "Reels", name), head);
+    }
+
+    protected static bool[] Shown(IEnumerable<GameObject> objects)
+    {
+        return objects.Select(o => o.activeSelf).ToArray();
+    }
+}
