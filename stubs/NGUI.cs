@@ -89,6 +89,11 @@ public class UIScrollBar : MonoBehaviour
     }
 }
 
+/// <summary>Turns the frames of a sprite animation while enabled.</summary>
+public class UISpriteAnimation : MonoBehaviour
+{
+}
+
 /// <summary>
 /// A tween: while enabled it runs from "from" (0) to "to" (1) over duration seconds, or back when played in
 /// reverse; at the end it turns itself off and sends callWhenFinished to eventReceiver.
@@ -132,6 +137,12 @@ public class TweenPosition : UITweener
 {
     public Vector3 from, to;
     protected override void Sample(float factor) { transform.localPosition = from + (to - from) * factor; }
+}
+
+public class TweenScale : UITweener
+{
+    public Vector3 from = Vector3.one, to = Vector3.one;
+    protected override void Sample(float factor) { transform.localScale = from + (to - from) * factor; }
 }
 
 /// <summary>Fades the widget on its object.</summary>

@@ -26,6 +26,7 @@ namespace UnityEngine
         public static T Instantiate<T>(T original) where T : Object { return (T)EngineHost.Clone(original); }
         public static void Destroy(Object obj) { EngineHost.Destroy(obj, 0f); }
         public static void Destroy(Object obj, float t) { EngineHost.Destroy(obj, t); }
+        public static implicit operator bool(Object o) { return o != null; }
     }
 
     public sealed class GameObject : Object
@@ -125,6 +126,10 @@ namespace UnityEngine
         public void Invoke(string methodName, float time) { EngineHost.Schedule(this, methodName, time); }
         public void CancelInvoke(string methodName) { EngineHost.s_Invokes.RemoveAll(i => i.Owner == this && i.Method == methodName); }
         public Coroutine StartCoroutine(IEnumerator routine) { return EngineHost.StartCoroutine(this, routine); }
+        public Coroutine StartCoroutine(string methodName)
+        {
+            return StartCoroutine((IEnumerator)EngineHost.FindMethod(GetType(), methodName).Invoke(this, null));
+        }
     }
 
     public sealed class Coroutine
@@ -220,6 +225,21 @@ namespace UnityEngine
                 else v = new Vector3(v.x * c + v.z * n, v.y, -v.x * n + v.z * c);
             }
             return v;
+        }
+
+        /// <summary>The object's own up and forward directions, in world space.</summary>
+        public Vector3 up { get { return ToWorldDirection(new Vector3(0f, 1f, 0f)); } }
+        public Vector3 forward { get { return ToWorldDirection(new Vector3(0f, 0f, 1f)); } }
+        private Vector3 ToWorldDirection(Vector3 v)
+        {
+            v = Rotate(localEulerAngles, v, false);
+            return m_Parent is null ? v : m_Parent.ToWorldDirection(v);
+        }
+
+        /// <summary>Turns by angle degrees about a unit axis, added to the euler angles (exact for turns about one axis).</summary>
+        public void Rotate(Vector3 axis, float angle)
+        {
+            localEulerAngles = localEulerAngles + axis * angle;
         }
     }
 }

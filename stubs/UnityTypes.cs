@@ -17,6 +17,18 @@ namespace UnityEngine
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
         public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
         public override string ToString() { return string.Format("({0:F1}, {1:F1}, {2:F1})", x, y, z); }
+        public float magnitude { get { return (float)Math.Sqrt(Dot(this, this)); } }
+        public static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
+        public static Vector3 Cross(Vector3 a, Vector3 b)
+        {
+            return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
+        }
+        /// <summary>The angle in degrees between a and b (0 when either is zero).</summary>
+        public static float Angle(Vector3 a, Vector3 b)
+        {
+            float m = a.magnitude * b.magnitude;
+            return m < 1e-15f ? 0f : (float)Math.Acos(Math.Max(-1f, Math.Min(1f, Dot(a, b) / m))) / Mathf.Deg2Rad;
+        }
     }
 
     public struct Vector2
@@ -53,6 +65,7 @@ namespace UnityEngine
     public static class Mathf
     {
         public const float Deg2Rad = (float)(Math.PI / 180.0);
+        public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
         public static float Clamp01(float value) { return Math.Max(0f, Math.Min(1f, value)); }
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
     }

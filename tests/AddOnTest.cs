@@ -41,6 +41,19 @@ public abstract class AddOnTest : ServerTest
         return go.GetComponentInChildren<T>();
     }
 
+    /// <summary>The reels' scene: "GameConsole" linked to the reels (one reel "Row_1" hidden), "LinePanel" (two lines) and "RewardPanel".</summary>
+    protected static GameConsole_pre PutConsole()
+    {
+        GameConsole_pre console = new GameObject("GameConsole").AddComponent<GameConsole_pre>();
+        console.Slots_5_3Pre = new GameObject("Reels").AddComponent<Slots_5_3Pre>();
+        Kids(console.Slots_5_3Pre, "Row_1");
+        console.SlotsWinLineMgr = new GameObject("LinePanel").AddComponent<SlotsWinLineMgr>();
+        console.SlotsWinLineMgr.Lines = Kids(console.SlotsWinLineMgr, "Line1", "Line2");
+        console.SlotsRewardMgr = new GameObject("RewardPanel").AddComponent<SlotsRewardMgr>();
+        console.SlotsRewardMgr.BigWildPre = Art("BigWild");
+        return console;
+    }
+
     protected void Send(EM_GAMEEVENT id, string p1 = null, string p2 = null)
     {
         m_Ctrl.m_EventMgr.SendEvent(id, p1, p2);

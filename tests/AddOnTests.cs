@@ -325,13 +325,8 @@ public class MachineDressTests : AddOnTest
     {
         PutAlert<ParamAlert>(EM_AlertStyle.UnicornMagicTurntableBonus);
         PutRes("Reels", "AudioGrilBg", "");
-        GameConsole_pre console = new GameObject("GameConsole").AddComponent<GameConsole_pre>();
-        console.Slots_5_3Pre = new GameObject("Reels").AddComponent<Slots_5_3Pre>();
-        Kids(console.Slots_5_3Pre, "Row_1");
-        console.SlotsWinLineMgr = new GameObject("LinePanel").AddComponent<SlotsWinLineMgr>();
-        console.SlotsWinLineMgr.Lines = Kids(console.SlotsWinLineMgr, "Line1");
+        GameConsole_pre console = PutConsole();
         console.SlotsWinLineMgr.Lines[0].SetActive(true);
-        console.SlotsRewardMgr = new GameObject("RewardPanel").AddComponent<SlotsRewardMgr>();
         m_Mission.UnicornMagicType = 1;
         UnicornMagicTurntable_pre pre = Prefab<UnicornMagicTurntable_pre>();
         foreach (UIAtlas a in new[] { pre.UnicornMagicAtlas, pre.UnicornMagicGirlAtlas, pre.UnicornMagicWildAtlas }) a.spriteMaterial = new Material();

@@ -146,3 +146,14 @@ public enum EM_RewardStyle
     SpecialReward,
     PROGRESSIVE_NO_BONUS,
 }
+
+/// <summary>
+/// 特殊中奖的图标
+/// </summary>
+public enum EM_RewardIconType
+{
+    /// <summary>
+    /// 小游戏(选择框)的图标
+    /// </summary>
+    SPINBONUS = (int)EM_SoltsIconInfo.icon_bonus,
+}

@@ -60,5 +60,19 @@ public class MissionDB
         public string[] AddMultWildOtherPos;
         public string AddMultWildMult = "1";
         public string AddMultWildOtherMult = "1";
+
+        //Medusa：锁定成大Wild的列和它们的名字，变长的列，小游戏的四个奖、依次翻开的图标("1"到"4")和赢得的奖
+        public bool HasMedusaRespin;
+        public string[] MedusaRespinLockPos;
+        public List<string> runRowName = new List<string>();
+        public string[] ExpandingRowArr;
+        public string[] MedusaGameAllBouns;
+        public string[] MedusaGameClick;
+        public string MedusaGameBouns;
+
+        /// <summary>
+        /// 免费摇奖的加倍转盘停在的倍数，0为没有
+        /// </summary>
+        public int JumpFreespinMult;
     }
 }

@@ -348,4 +348,49 @@ public partial class SlotsMachineDB : DataBase
         m_selMult = Bet;
         costNeedUseInfo();
     }
+
+    //小游戏和弹窗
+    /// <summary>
+    /// 选择框小游戏：背景音乐名(空为没有)，主图、各选择框(“|”分隔)和开场动画的位置("x,y,z")
+    /// </summary>
+    public string V_SpinBonus2 { get; set; } = string.Empty;
+    public string V_SpinBonusMain { get; set; } = string.Empty;
+    public string V_SpinBonusBtn { get; set; } = string.Empty;
+    public string V_SpinBonusAnim { get; set; } = string.Empty;
+
+    /// <summary>
+    /// 选择框小游戏的结果：[1]是依次翻开的数值；可以选的次数
+    /// </summary>
+    public Dictionary<int, List<long>> v_SpinBonus { get; set; } = new Dictionary<int, List<long>>();
+    public int v_SpinBonusNum { get; set; }
+
+    /// <summary>
+    /// 跳跃的Wild：起点格子 → 跳到的"格子_类型"(逗号分隔)，青蛙的样式，免费摇奖中是否有加倍转盘(1有)
+    /// </summary>
+    public Dictionary<int, string> JumpWildIconPos = new Dictionary<int, string>();
+    public int V_JumpWildNum { get; set; }
+    public int V_JumpWildFreeSpinMult { get; set; }
+
+    /// <summary>
+    /// 转轴停止前最多等待的秒数
+    /// </summary>
+    public float StopSpinTime;
+
+    /// <summary>
+    /// 特殊规则弹窗：图片名和背景的透明度
+    /// </summary>
+    public string V_SpecShowImg { get; set; } = string.Empty;
+    public float V_SpecShowTransparent { get; set; }
+    public bool jackPotCollectFlag;
+    public bool allJackPotPlaying;
+
+    /// <summary>
+    /// 小游戏开场特效的序号(空为没有)
+    /// </summary>
+    public string V_MiniGameNameEffOnce { get; set; } = string.Empty;
+
+    /// <summary>
+    /// 五连的弹窗关闭时要先收起(上方还有显示)
+    /// </summary>
+    public bool V_IfTopFiveOfAKind { get; set; }
 }

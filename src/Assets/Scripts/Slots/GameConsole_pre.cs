@@ -9,6 +9,10 @@ public class GameConsole_pre : ViewBase
     public SlotsWinLineMgr SlotsWinLineMgr;
     public SlotsRewardMgr SlotsRewardMgr;
 
+    /// <summary>
+    /// 转轴转动的声音
+    /// </summary>
+    public AudioSource m_SpinSource;
     private AudioSource m_FreeSpinSource;
 
     /// <summary>
@@ -23,6 +27,18 @@ public class GameConsole_pre : ViewBase
         if (m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != 0)
         {
             m_FreeSpinSource = m_ControlMgr.m_SoundMgr.F_PlayNewAudioClip(Clip, true);
+        }
+    }
+
+    /// <summary>
+    /// 转轴转动的声音：循环播放机器资源包中的"SpinAudio"
+    /// </summary>
+    public void InitScenceSpinEff()
+    {
+        if (m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != 0)
+        {
+            string missionName = m_ControlMgr.m_DBMgr.m_slotsDB.V_NowMission.name;
+            m_SpinSource = m_ControlMgr.m_SoundMgr.F_PlayNewAudioClip(m_ControlMgr.m_ResHelper.F_GetAudioClipInResPack(missionName, "SpinAudio"), true);
         }
     }
 }

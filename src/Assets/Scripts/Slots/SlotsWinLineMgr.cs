@@ -17,4 +17,16 @@ public class SlotsWinLineMgr : MonoBehaviour
             line.SetActive(false);
         }
     }
+
+    /// <summary>
+    /// 跳跃的Wild都落下后：显示这次结果的中奖线
+    /// </summary>
+    public void JumpWildOK()
+    {
+        SlotsMachineDB slotsDB = ViewBase.m_ControlMgr.m_DBMgr.m_slotsDB;
+        for (int i = 0; slotsDB.F_GetLineIdByIndex(i) != -1; i++)
+        {
+            Lines[slotsDB.F_GetLineIdByIndex(i) - 1].SetActive(true);
+        }
+    }
 }

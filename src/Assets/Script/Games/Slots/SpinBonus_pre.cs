@@ -81,7 +81,7 @@ public class SpinBonus_pre : ViewBase, AlertHandler
     {
         CleanAll();
         Notice.enabled = false;
-        EndGameObj.F_Init(0);
+        EndGameObj.F_Init(m_ControlMgr.m_DBMgr.m_slotsDB.v_SpinBonus[1][0]);
         EndGameObj.gameObject.SetActive(true);
     }
 
