@@ -234,4 +234,14 @@ namespace UnityEngine
             get { return !float.IsNaN(m_StartTime) && (loop || EngineHost.s_Now < m_StartTime + clip.length); }
         }
     }
+
+    public class Collider : Component
+    {
+        public bool enabled = true;
+    }
+
+    public class BoxCollider : Collider
+    {
+        public Vector3 size;
+    }
 }

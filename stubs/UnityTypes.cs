@@ -53,6 +53,7 @@ namespace UnityEngine
     public static class Mathf
     {
         public const float Deg2Rad = (float)(Math.PI / 180.0);
+        public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
     }
 
     public static class Time
@@ -74,5 +75,12 @@ namespace UnityEngine
             Object asset;
             return s_Assets.TryGetValue(path, out asset) ? asset : null;
         }
+    }
+
+    /// <summary>Scenes are not written: loading one only records its name.</summary>
+    public static class Application
+    {
+        public static string loadedLevelName { get; private set; }
+        public static void LoadLevel(string name) { loadedLevelName = name; }
     }
 }

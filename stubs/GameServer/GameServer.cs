@@ -30,12 +30,29 @@ public class GameServer
         public string EndFlag;
     }
 
+    public class FacebookBonus
+    {
+        public string Desc;
+        public long Coins;
+    }
+
+    /// <summary>A Facebook friend of the player who plays the game.</summary>
+    public class GameFriend
+    {
+        public string FBId;
+        public string Nick;
+        public int Level;
+    }
+
     public long Chips;
     public int SendGiftNum;
     public List<Gift> Gifts = new List<Gift>();
     public List<string> SentGiftTo = new List<string>();
     public List<string> Invited = new List<string>();
     public Dictionary<int, MiniGame> MiniGames = new Dictionary<int, MiniGame>();
+    /// <summary>The player's Facebook bonus; null when there is none (expired or collected).</summary>
+    public FacebookBonus FbBonus;
+    public List<GameFriend> GameFriends = new List<GameFriend>();
 
     public string Url { get; private set; }
     private HttpListener m_Listener;
@@ -112,6 +129,18 @@ public class GameServer
                 long win = scenes.Select((s, i) => Pay(s.Split(','), int.Parse(ends[i]))).Sum();
                 Chips += win;
                 return string.Format("<result num=\"{0}\" endFlag=\"{1}\" win=\"{2}\" gold=\"{3}\"/>", game.Num, game.EndFlag, win, Chips);
+            case "getFacebookBonus":
+                if (FbBonus == null) return "<result suc=\"1\"/>";
+                return string.Format("<result suc=\"0\" desc=\"{0}\" coins=\"{1}\"/>", FbBonus.Desc, FbBonus.Coins);
+            case "collectFacebookBonus":
+                if (FbBonus == null) return "<result suc=\"1\"/>";
+                long coins = FbBonus.Coins;
+                Chips += coins;
+                FbBonus = null;
+                return string.Format("<result suc=\"0\" coins=\"{0}\" gold=\"{1}\"/>", coins, Chips);
+            case "getFriendSort":
+                return "<root>" + string.Concat(GameFriends.OrderByDescending(f => f.Level).Select(f => string.Format(
+                    "<friend fid=\"{0}\" lv=\"{1}\" nick=\"{2}\"/>", f.FBId, f.Level, f.Nick))) + "</root>";
         }
         return null;
     }

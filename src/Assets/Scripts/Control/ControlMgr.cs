@@ -12,6 +12,8 @@ public class ControlMgr : MonoBehaviour
     public WebHelper m_WebHelper;
     public AtlasMgr m_AtlasMgr;
     public SoundMgr m_SoundMgr;
+    public PhoneHelper m_PhoneHelper;
+    public FaceBookHelper m_FbHelper;
 
     void Awake()
     {
@@ -23,5 +25,9 @@ public class ControlMgr : MonoBehaviour
         m_WebHelper = new WebHelper();
         m_AtlasMgr = new AtlasMgr();
         m_SoundMgr = new SoundMgr();
+        m_PhoneHelper = new PhoneHelper();
+        m_FbHelper = new FaceBookHelper();
+        m_EventMgr.F_RegisterEvent(EM_GAMEEVENT.AddCoin, m_DBMgr.m_LvDB);
+        m_EventMgr.F_RegisterEvent(EM_GAMEEVENT.OnlyAddCoinAdmin, m_DBMgr.m_LvDB);
     }
 }

@@ -33,4 +33,12 @@ public class DBMgr
         string str;
         return m_StrDic.TryGetValue(Id, out str) ? str : string.Empty;
     }
+
+    /// <summary>
+    /// 切换场景(四个开关的用途调用处看不出，这里不用)
+    /// </summary>
+    public void F_ChangeScence(string ScenceName, bool Flag1, bool Flag2, bool Flag3, bool Flag4)
+    {
+        UnityEngine.Application.LoadLevel(ScenceName);
+    }
 }

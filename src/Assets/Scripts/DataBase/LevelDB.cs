@@ -1,9 +1,10 @@
 using System.Collections.Generic;
+using System.Xml;
 
 /// <summary>
 /// 玩家等级数据
 /// </summary>
-public class LevelDB : DataBase
+public class LevelDB : DataBase, EventHandler
 {
     /// <summary>
     /// 各功能解锁的等级，按功能id
@@ -46,4 +47,80 @@ public class LevelDB : DataBase
         int level;
         return m_CtrlsLevel.TryGetValue(CtrlId, out level) ? level : 0;
     }
+
+    private List<FBFriendSort> m_FBFriendSort = new List<FBFriendSort>();
+    private XmlDocument m_xmlDoc = new XmlDocument();
+
+    public int V_Level { get; set; }
+    public string V_UserId { get; set; } = string.Empty;
+    public bool V_IsFbLogin { get; set; }
+
+    /// <summary>
+    /// 登录Facebook奖励的筹码
+    /// </summary>
+    public string V_fbShowBonus { get; set; } = "0";
+
+    /// <summary>
+    /// FB好友：FBID → 名字, 头像地址
+    /// </summary>
+    public Dictionary<string, string[]> V_Friend { get; } = new Dictionary<string, string[]>();
+
+    /// <summary>
+    /// 玩游戏的FB好友个数
+    /// </summary>
+    public int V_FBFriendSortNum
+    {
+        get { return m_FBFriendSort.Count; }
+    }
+
+    public FBFriendSort F_GetFriendSortByIndex(int Index)
+    {
+        return m_FBFriendSort[Index];
+    }
+
+    /// <summary>
+    /// 向服务器取得玩游戏的FB好友(按等级排好)：FriendListSortOk，回答不对时FriendListSortNotOk
+    /// </summary>
+    public void F_GetFBFriendSort()
+    {
+        m_ControlMgr.m_WebHelper.F_PostInfoGetResult("getFriendSort", null, FBFriendSort_CallBack);
+    }
+
+    private void FBFriendSort_CallBack(string xml)
+    {
+        m_xmlDoc.LoadXml(xml);
+        if (m_xmlDoc.SelectSingleNode("root") == null)
+        {
+            m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.FriendListSortNotOk);
+            return;
+        }
+        m_FBFriendSort.Clear();
+        foreach (XmlNode node in m_xmlDoc.SelectNodes("root/friend"))
+        {
+            FBFriendSort friend = new FBFriendSort();
+            friend.FBID = node.Attributes["fid"].Value;
+            friend.LV = int.Parse(node.Attributes["lv"].Value);
+            friend.nick = node.Attributes["nick"].Value;
+            m_FBFriendSort.Add(friend);
+        }
+        m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.FriendListSortOk);
+    }
+
+    /// <summary>
+    /// AddCoin、OnlyAddCoinAdmin：给玩家加筹码
+    /// </summary>
+    public void HandleEventMsg(EM_GAMEEVENT EventId, string Parameter1, string Parameter2)
+    {
+        m_PlayerPoint += long.Parse(Parameter1);
+    }
+}
+
+/// <summary>
+/// 玩游戏的FB好友
+/// </summary>
+public class FBFriendSort
+{
+    public int LV;
+    public string FBID;
+    public string nick;
 }

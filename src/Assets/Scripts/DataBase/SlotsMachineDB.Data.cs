@@ -263,4 +263,14 @@ public partial class SlotsMachineDB : DataBase
             }
         }
     }
+
+    /// <summary>
+    /// 机器的收集条的名字(如"DiamondBar")
+    /// </summary>
+    public string V_DiamondBarName { get; set; } = string.Empty;
+
+    /// <summary>
+    /// 进入机器时的主题音乐，空为没有
+    /// </summary>
+    public string V_EnterSound { get; set; } = string.Empty;
 }

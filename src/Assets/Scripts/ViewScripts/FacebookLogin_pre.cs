@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using com.facebook.C_Sharp;
-using CylaRel.SellModule;
 
 public class FacebookLogin_pre : ViewBase,AlertHandler,EventHandler {
 	public UILabel FBNum1;

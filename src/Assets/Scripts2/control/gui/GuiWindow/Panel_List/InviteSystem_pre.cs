@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using LevelDB;
 using UnityEngine;
 using System.Runtime.CompilerServices;
 
