@@ -51,6 +51,13 @@ public class UIAtlas : MonoBehaviour
     {
         return spriteList.Find(s => s.name == name);
     }
+
+    public BetterList<string> GetListOfSprites()
+    {
+        BetterList<string> names = new BetterList<string>();
+        foreach (Sprite sprite in spriteList) names.Add(sprite.name);
+        return names;
+    }
 }
 
 /// <summary>
@@ -129,4 +136,24 @@ public class UIDraggablePanel : MonoBehaviour
 /// <summary>Centres its dragged panel on the child nearest the middle.</summary>
 public class UICenterOnChild : MonoBehaviour
 {
+}
+
+public class UISlider : MonoBehaviour
+{
+    public float sliderValue;
+}
+
+public class BetterList<T>
+{
+    private readonly List<T> m_Items = new List<T>();
+
+    public void Add(T item)
+    {
+        m_Items.Add(item);
+    }
+
+    public bool Contains(T item)
+    {
+        return m_Items.Contains(item);
+    }
 }

@@ -85,6 +85,8 @@ namespace UnityEngine
             }
         }
 
+        public void SendMessage(string methodName, object value, SendMessageOptions options) { SendMessage(methodName, value); }
+
         public static GameObject Find(string name)
         {
             return EngineHost.s_Objects.FirstOrDefault(g => g.IsLive && g.activeInHierarchy && g.name == name);
@@ -243,5 +245,11 @@ namespace UnityEngine
     public class BoxCollider : Collider
     {
         public Vector3 size;
+    }
+
+    public enum SendMessageOptions
+    {
+        RequireReceiver,
+        DontRequireReceiver,
     }
 }

@@ -32,6 +32,14 @@ public abstract class LobbyTest : ServerTest
         return OpenAlert<T>();
     }
 
+    /// <summary>A prefab of a T made as a child of another prefab, for a view field of the parent.</summary>
+    protected static T Nest<T>(Component parent) where T : Component
+    {
+        T view = EngineHost.MakePrefab<T>(typeof(T).Name);
+        view.transform.parent = parent.transform;
+        return view;
+    }
+
     /// <summary>n children of a prefab holding a T each, for a view's array field.</summary>
     protected static T[] Children<T>(Component parent, int n) where T : Component
     {

@@ -44,6 +44,39 @@ public class GameServer
         public int Level;
     }
 
+    /// <summary>A player in a race.</summary>
+    public class Racer
+    {
+        public string UserId;
+        public string Nick;
+        public long Pts;
+        public string Avatar = "0";
+        public string FBId = "0";
+        public int VipLv;
+        public int Multiply = 1;
+    }
+
+    public class Race
+    {
+        public int EndLenth;
+        public int RaceLenth;
+        public long Pool;
+        public List<Racer> Racers = new List<Racer>();
+        /// <summary>The reward of each rank from the first; the other ranks get nothing.</summary>
+        public List<long> Rewards = new List<long>();
+    }
+
+    /// <summary>A gift or request in the player's bag; collecting or agreeing pays its coins.</summary>
+    public class Bag
+    {
+        public int Id;
+        public int Type;
+        public int ValueType;
+        public string FBId = "0";
+        public string SendName = "", Msg = "", Btn = "", Btn2 = "", Rate = "", Value = "", BagBG = "";
+        public long Coins;
+    }
+
     public long Chips;
     public int SendGiftNum;
     public List<Gift> Gifts = new List<Gift>();
@@ -53,6 +86,9 @@ public class GameServer
     /// <summary>The player's Facebook bonus; null when there is none (expired or collected).</summary>
     public FacebookBonus FbBonus;
     public List<GameFriend> GameFriends = new List<GameFriend>();
+    /// <summary>The race running now (null: none) and the race that ended last (its results).</summary>
+    public Race RunningRace, LastRace;
+    public List<Bag> Bags = new List<Bag>();
 
     public string Url { get; private set; }
     private HttpListener m_Listener;
@@ -141,8 +177,42 @@ public class GameServer
             case "getFriendSort":
                 return "<root>" + string.Concat(GameFriends.OrderByDescending(f => f.Level).Select(f => string.Format(
                     "<friend fid=\"{0}\" lv=\"{1}\" nick=\"{2}\"/>", f.FBId, f.Level, f.Nick))) + "</root>";
+            case "getRaceInfo":
+                string race = string.Empty;
+                if (RunningRace != null)
+                {
+                    int count = RunningRace.Racers.Count;
+                    int self = RunningRace.Racers.OrderByDescending(r => r.Pts).ToList().FindIndex(r => r.UserId == form["uid"]);
+                    int near = Math.Max(0, Math.Min(self - 1, count - 3));
+                    race = string.Format("<race end=\"{0}\" length=\"{1}\" pool=\"{2}\" pop=\"{3}\"/>", RunningRace.EndLenth, RunningRace.RaceLenth, RunningRace.Pool, count)
+                        + Ranks("all", RunningRace, 0, Math.Min(count, RunningRace.Rewards.Count)) + Ranks("near", RunningRace, near, Math.Min(count, 3));
+                }
+                if (LastRace != null) race += Ranks("history", LastRace, 0, LastRace.Racers.Count);
+                return "<root>" + race + "</root>";
+            case "getBagList":
+                return "<root>" + string.Concat(Bags.Select(b => string.Format("<bag id=\"{0}\" type=\"{1}\" vtype=\"{2}\" fbid=\"{3}\" name=\"{4}\""
+                    + " msg=\"{5}\" msg2=\"{6}\" btn=\"{7}\" btn2=\"{8}\" rate=\"{9}\" value=\"{10}\" bg=\"{11}\"/>", b.Id, b.Type, b.ValueType,
+                    b.FBId, b.SendName, b.Msg, b.Coins > 0 ? b.Coins.ToString() : "", b.Btn, b.Btn2, b.Rate, b.Value, b.BagBG))) + "</root>";
+            case "getBagBonus":
+                Bag bag = Bags.FirstOrDefault(b => b.Id.ToString() == form["id"]);
+                if (bag != null)
+                {
+                    Bags.Remove(bag);
+                    if (form["choice"] == "0") Chips += bag.Coins;
+                }
+                return string.Format("<result suc=\"{0}\" gold=\"{1}\"/>", bag != null ? 0 : 1, Chips);
         }
         return null;
+    }
+
+    /// <summary>The ranks first+1 … first+count of a race, best score first, with their rewards.</summary>
+    private static string Ranks(string tag, Race race, int first, int count)
+    {
+        List<Racer> sorted = race.Racers.OrderByDescending(r => r.Pts).ToList();
+        return string.Concat(Enumerable.Range(first, count).Select(i => string.Format(
+            "<{0} rank=\"{1}\" pts=\"{2}\" reward=\"{3}\" nick=\"{4}\" uid=\"{5}\" avatar=\"{6}\" fbid=\"{7}\" vip=\"{8}\" mul=\"{9}\"/>",
+            tag, i + 1, sorted[i].Pts, i < race.Rewards.Count ? race.Rewards[i] : 0, sorted[i].Nick, sorted[i].UserId, sorted[i].Avatar,
+            sorted[i].FBId, sorted[i].VipLv, sorted[i].Multiply)));
     }
 
     /// <summary>

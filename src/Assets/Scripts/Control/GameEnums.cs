@@ -47,6 +47,7 @@ public enum EM_GAMEEVENT
     CanSendInfoOk,
     RaceInfoChange,
     RaceOpenValue,
+    BagInfoOk,
 }
 
 /// <summary>
@@ -77,6 +78,7 @@ public enum EM_AlertStyle
     FirstPurch,
     InBoxInfo,
     InviteSystem,
+    GiftSystem,
 }
 
 /// <summary>
@@ -135,4 +137,25 @@ public enum EM_GameBox
 /// </summary>
 public enum EM_GameEndWin
 {
+}
+
+/// <summary>
+/// 比赛"更多"界面的分页
+/// </summary>
+public enum EM_ShowRaceInfo
+{
+    None,
+    History,
+    Reward,
+    Rank,
+}
+
+/// <summary>
+/// 排行榜类型
+/// </summary>
+public enum EM_TopStyle
+{
+    ThisWeek,
+    ThisMonth,
+    All,
 }

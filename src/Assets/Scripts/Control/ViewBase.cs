@@ -33,6 +33,19 @@ public class ViewBase : MonoBehaviour
     public virtual void OnClickDoSomeThings()
     {
     }
+
+    /// <summary>
+    /// 列表的一行：在Root下生成Prefab，放在纵坐标Y处，返回其上的T
+    /// </summary>
+    protected T CreateListItem<T>(GameObject Prefab, Transform Root, string Name, float Y) where T : Component
+    {
+        GameObject item = (GameObject)Instantiate(Prefab);
+        item.name = Name;
+        item.transform.parent = Root;
+        item.transform.localPosition = new Vector3(0, Y, -1);
+        item.transform.localScale = Vector3.one;
+        return item.GetComponent<T>();
+    }
 }
 
 public interface EventHandler

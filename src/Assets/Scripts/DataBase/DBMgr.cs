@@ -41,4 +41,6 @@ public class DBMgr
     {
         UnityEngine.Application.LoadLevel(ScenceName);
     }
+
+    public BagDB m_BagDB = new BagDB();
 }

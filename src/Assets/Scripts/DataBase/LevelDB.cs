@@ -113,6 +113,28 @@ public class LevelDB : DataBase, EventHandler
     {
         m_PlayerPoint += long.Parse(Parameter1);
     }
+
+    /// <summary>
+    /// 收集任务
+    /// </summary>
+    public class CollectMission
+    {
+        public long m_ExtraBonus;   //集齐的额外奖励
+        public bool m_IfCollect;    //已领取
+        public int m_LV;
+    }
+
+    /// <summary>
+    /// 收集到的一件物品，每个任务五件
+    /// </summary>
+    public class CollectBonus
+    {
+        public long m_SpriteBonus;
+        public string m_SpriteName = string.Empty;
+    }
+
+    public List<CollectMission> V_CollectMission { get; } = new List<CollectMission>();
+    public List<CollectBonus> V_CollectMissionBonus { get; } = new List<CollectBonus>();
 }
 
 /// <summary>

@@ -138,4 +138,49 @@ public class SettingDB : DataBase
         }
         m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.FacebookBonusEvent, got ? "2" : "1");
     }
+
+    /// <summary>
+    /// 排行榜中自己的一项
+    /// </summary>
+    public class RankInfo
+    {
+        public string Index = string.Empty;
+        public string Nick = string.Empty;
+        public string info = string.Empty;     //等级等信息
+        public string avatar = "0";
+        public string FBId = "0";
+        public string bonus = string.Empty;    //奖励，空为没有
+        public string desc = string.Empty;     //没有奖励时的说明
+    }
+
+    //周、月、总排行中自己的一项
+    public RankInfo m_WeekRankSelf;
+    public RankInfo m_MonthRankSelf;
+    public RankInfo m_RankSelf;
+
+    /// <summary>
+    /// 排行榜中自己的一项
+    /// </summary>
+    public RankInfo V_SelfRankInfo { get; set; }
+
+    /// <summary>
+    /// 周、月排行发奖前的秒数
+    /// </summary>
+    public int V_WeekRankTime { get; set; }
+    public int V_MonthRankTime { get; set; }
+
+    public RankInfo F_GetWeekRankByIndexSelf()
+    {
+        return m_WeekRankSelf;
+    }
+
+    public RankInfo F_GetMonthRankByIndexSelf()
+    {
+        return m_MonthRankSelf;
+    }
+
+    public RankInfo F_GetRankByIndexSelf()
+    {
+        return m_RankSelf;
+    }
 }

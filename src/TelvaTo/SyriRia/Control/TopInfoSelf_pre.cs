@@ -119,7 +119,7 @@ public class TopInfoSelf_pre : ViewBase
             }
             else
             {
-                if (m_info.FBId != "0" || m_info.FBId != string.Empty)
+                if (m_info.FBId != "0" && m_info.FBId != string.Empty)
                 {
                     if (m_ControlMgr.m_AtlasMgr.F_IsImgInResDic(m_info.FBId, "AllPngWH"))
                     {
@@ -127,7 +127,6 @@ public class TopInfoSelf_pre : ViewBase
                         m_ControlMgr.m_AtlasMgr.F_ChangeImageAtlas(UserHeadIcon, m_info.FBId, "AllPngWH", string.Empty);
                         UserHeadIcon.transform.localScale = new Vector3(76, 76, 1);
                     }
-                }
                 else
                 {
                     if (!m_IsDownLoadIcon)
@@ -135,6 +134,7 @@ public class TopInfoSelf_pre : ViewBase
                         m_IsDownLoadIcon = true;
                         FB.API(FaceBookHelper.GetPictureURL(m_info.FBId, 64, 64), Facebook.HttpMethod.GET, Picture_Callback);
                     }
+                }
                 }
             }
         }
