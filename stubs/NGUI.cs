@@ -155,3 +155,18 @@ public class TweenAlpha : UITweener
         if (widget != null) widget.alpha = from + (to - from) * factor;
     }
 }
+
+/// <summary>A dragged list; its owner hears onDragFinished when a drag ends.</summary>
+public class UIDraggablePanel : MonoBehaviour
+{
+    public delegate void OnDragFinished();
+
+    public UIScrollBar verticalScrollBar;
+    public OnDragFinished onDragFinished;
+}
+
+/// <summary>Centres its dragged panel on the child nearest the middle.</summary>
+public class UICenterOnChild : MonoBehaviour
+{
+}
+

@@ -86,6 +86,8 @@ namespace UnityEngine
             }
         }
 
+        public void SendMessage(string methodName, object value, SendMessageOptions options) { SendMessage(methodName, value); }
+
         public static GameObject Find(string name)
         {
             return EngineHost.s_Objects.FirstOrDefault(g => g.IsLive && g.activeInHierarchy && g.name == name);
@@ -260,10 +262,7 @@ namespace UnityEngine
             get { return !float.IsNaN(m_StartTime) && (loop || EngineHost.s_Now < m_StartTime + clip.length); }
         }
     }
-}
 
-namespace UnityEngine
-{
     public class Collider : Component
     {
         public bool enabled = true;
@@ -271,6 +270,13 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
+        public Vector3 size;
+    }
+
+    public enum SendMessageOptions
+    {
+        RequireReceiver,
+        DontRequireReceiver,
     }
 
     public struct AnimatorStateInfo

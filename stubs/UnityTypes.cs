@@ -68,6 +68,7 @@ namespace UnityEngine
         public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
         public static float Clamp01(float value) { return Math.Max(0f, Math.Min(1f, value)); }
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
+        public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
     }
 
     public static class Time
@@ -89,5 +90,12 @@ namespace UnityEngine
             Object asset;
             return s_Assets.TryGetValue(path, out asset) ? asset : null;
         }
+    }
+
+    /// <summary>Scenes are not written: loading one only records its name.</summary>
+    public static class Application
+    {
+        public static string loadedLevelName { get; private set; }
+        public static void LoadLevel(string name) { loadedLevelName = name; }
     }
 }

@@ -47,6 +47,7 @@ public enum EM_GAMEEVENT
     CanSendInfoOk,
     RaceInfoChange,
     RaceOpenValue,
+    BagInfoOk,
 }
 
 /// <summary>
@@ -77,6 +78,7 @@ public enum EM_AlertStyle
     FirstPurch,
     InBoxInfo,
     InviteSystem,
+    GiftSystem,
 }
 
 /// <summary>
@@ -156,4 +158,25 @@ public enum EM_RewardIconType
     /// 小游戏(选择框)的图标
     /// </summary>
     SPINBONUS = (int)EM_SoltsIconInfo.icon_bonus,
+}
+
+/// <summary>
+/// 比赛"更多"界面的分页
+/// </summary>
+public enum EM_ShowRaceInfo
+{
+    None,
+    History,
+    Reward,
+    Rank,
+}
+
+/// <summary>
+/// 排行榜类型
+/// </summary>
+public enum EM_TopStyle
+{
+    ThisWeek,
+    ThisMonth,
+    All,
 }

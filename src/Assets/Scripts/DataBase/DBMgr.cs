@@ -35,4 +35,14 @@ public class DBMgr
     }
 
     public RewardConfig m_RewardConfig = new RewardConfig();
+
+    /// <summary>
+    /// 切换场景(四个开关的用途调用处看不出，这里不用)
+    /// </summary>
+    public void F_ChangeScence(string ScenceName, bool Flag1, bool Flag2, bool Flag3, bool Flag4)
+    {
+        UnityEngine.Application.LoadLevel(ScenceName);
+    }
+
+    public BagDB m_BagDB = new BagDB();
 }

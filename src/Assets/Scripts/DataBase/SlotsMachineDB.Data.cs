@@ -393,4 +393,9 @@ public partial class SlotsMachineDB : DataBase
     /// 五连的弹窗关闭时要先收起(上方还有显示)
     /// </summary>
     public bool V_IfTopFiveOfAKind { get; set; }
+
+    /// <summary>
+    /// 进入机器时的主题音乐，空为没有
+    /// </summary>
+    public string V_EnterSound { get; set; } = string.Empty;
 }
