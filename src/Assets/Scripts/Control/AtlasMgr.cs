@@ -75,8 +75,7 @@ public class AtlasMgr
             string tag = m_ResDic[key].m_Tag;
             if (IfContains ? tag.Contains(Tag) : tag == Tag)
             {
-                Object.Destroy(m_ResDic[key].m_Atlas.gameObject);
-                m_ResDic.Remove(key);
+                DelResByKey(key);
             }
         }
     }
