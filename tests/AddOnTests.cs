@@ -39,8 +39,9 @@ public class CollectBarTests : AddOnTest
         Assert.Equal(0.3f, bar.DiamondSlide.sliderValue, 3);
 
         Collect(5, 900);
-        EngineHost.Run(0.5f);
-        Assert.Equal(2, bar.GetComponentsInChildren<DiamondPoint_pre>().Length);
+        EngineHost.Run(0.45f);
+        Vector3[] diamonds = bar.GetComponentsInChildren<DiamondPoint_pre>().Select(d => d.transform.localPosition).ToArray();
+        Assert.True(diamonds[0].x < -150 && diamonds[0].y > 75 && diamonds[1].x > 150 && diamonds[1].y < -75);
         EngineHost.Run(1.6f);
         Assert.Equal(new[] { "5", "900" }, new[] { bar.NowDiamond.text, bar.Bonus.text });
         Assert.Equal(0.5f, bar.DiamondSlide.sliderValue, 3);

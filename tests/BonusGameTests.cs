@@ -112,10 +112,9 @@ public class PickBonusTests : AddOnTest
         end.gameObject.SetActive(false);
     }
 
-    [Fact]
-    public void SpinBonusNewCountsPicksAndWinningsRevealsTheRestAndEndsWithTheTotal()
+    /// <summary>The pick-box bonus of four boxes and two picks, opened and run to its boxes.</summary>
+    private SpinBonusNew_pre OpenSpinBonusNew()
     {
-        PutPng("SpinBonusAnim", 256, 256);
         Slots.V_SpinBonusMain = "0,100,0";
         Slots.V_SpinBonusBtn = "-200,0,0|0,0,0|200,0,0|0,-150,0";
         Slots.V_SpinBonusAnim = "0,200,-1";
@@ -127,7 +126,14 @@ public class PickBonusTests : AddOnTest
         foreach (string f in new[] { "01", "02", "03" }) pre.m_speedUpAtlas.spriteList.Add(new UIAtlas.Sprite { name = f });
         m_Ctrl.m_AlertMgr.F_ShowAlert(EM_AlertStyle.SpinBonusNew, string.Empty);
         EngineHost.Run(2.1f);
-        SpinBonusNew_pre bonus = OpenAlert<SpinBonusNew_pre>();
+        return OpenAlert<SpinBonusNew_pre>();
+    }
+
+    [Fact]
+    public void SpinBonusNewCountsPicksAndWinningsRevealsTheRestAndEndsWithTheTotal()
+    {
+        PutPng("SpinBonusAnim", 256, 256);
+        SpinBonusNew_pre bonus = OpenSpinBonusNew();
         SpinBonusBtnNew_pre[] boxes = bonus.GetComponentsInChildren<SpinBonusBtnNew_pre>();
         Assert.Equal(4, boxes.Length);
         Assert.Equal(new Vector3(0, -150, 0).ToString(), boxes[3].transform.localPosition.ToString());
@@ -155,6 +161,14 @@ public class PickBonusTests : AddOnTest
         bonus.EndGameObj.SendMessage("OnClickClose");
         Assert.Equal(0, m_Ctrl.m_AlertMgr.V_AlertNum);
         Assert.Null(m_Ctrl.m_AtlasMgr.F_IsResInResDic("SpinBonusAnim"));
+    }
+
+    [Fact]
+    public void SpinBonusNewOnAPackWithoutItsAnimationStillDealsTheBoxes()
+    {
+        SpinBonusNew_pre bonus = OpenSpinBonusNew();
+        Assert.Null(bonus.SpecAnimImg.atlas);
+        Assert.Equal(4, bonus.GetComponentsInChildren<SpinBonusBtnNew_pre>().Length);
     }
 
     [Fact]
@@ -378,6 +392,19 @@ public class WinPopupTests : AddOnTest
         m_Ctrl.m_AlertMgr.F_ShowAlert(EM_AlertStyle.FiveInARow, string.Empty);
         EngineHost.Step();
         OpenAlert<FiveInARow_pre>().SendMessage("OnClickClose");
+        Assert.Equal(0, m_Ctrl.m_AlertMgr.V_AlertNum);
+    }
+
+    [Fact]
+    public void FiveInARowClosesWhenItsNineteenFrameAnimationEnds()
+    {
+        PutAlert<FiveInARow_pre>(EM_AlertStyle.FiveInARow);
+        m_Ctrl.m_AlertMgr.F_ShowAlert(EM_AlertStyle.FiveInARow, string.Empty);
+        EngineHost.Step();
+        OpenAlert<FiveInARow_pre>().F_StartPlay();
+        EngineHost.Run(1.8f);
+        Assert.Equal(1, m_Ctrl.m_AlertMgr.V_AlertNum);
+        EngineHost.Run(0.2f);
         Assert.Equal(0, m_Ctrl.m_AlertMgr.V_AlertNum);
     }
 }

@@ -159,6 +159,7 @@ public class LobbyTests : LobbyTest
         PlayTableSon_pre[] pages = panel.ChildRoot.GetComponentsInChildren<PlayTableSon_pre>();
         Assert.Equal("bg", bg.BGImg.spriteName);
         Assert.Equal(new[] { "p1", "p2", "p3" }, pages.Select(p => p.PageImg.spriteName));
+        Assert.DoesNotContain(pages, p => p.EndImg.atlas == null);
         Assert.True(panel.ChildRoot.gameObject.activeSelf);
         Assert.Equal(-920f, pages[2].transform.localPosition.x);
 

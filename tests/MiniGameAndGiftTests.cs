@@ -105,6 +105,17 @@ public class FriendGiftDBTests : ServerTest
     }
 
     [Fact]
+    public void ARequestTheServerDoesNotKnowGetsAnEmptyAnswerAndTheServerServesOn()
+    {
+        string answer = null;
+        m_Server.SendGiftNum = 1;
+        m_Ctrl.m_WebHelper.F_PostInfoGetResult("getNoSuchThing", null, r => answer = r);
+        Assert.Equal(string.Empty, answer);
+        Gifts.F_IsSendGift();
+        Assert.True(Gifts.V_IsCanSendGift);
+    }
+
+    [Fact]
     public void InvitesReachTheServerAndTheInviteRewardIsRead()
     {
         Listen(EM_GAMEEVENT.InviteSuccessOk, EM_GAMEEVENT.GetFBInvite);

@@ -188,10 +188,11 @@ public class RaceTests : LobbyTest
     }
 
     [Fact]
-    public void WithoutARunningRaceTheRaceIsClosedAndTheRacePanelStaysIdle()
+    public void WhenTheRaceEndsOnTheServerTheRaceIsClosedAndTheRacePanelStaysIdle()
     {
+        SeedRaces();
+        m_Server.RunningRace = null;
         Listen(EM_GAMEEVENT.RaceInfoChange);
-        Race.V_IsOpenRace = true;
         Race.F_GetRaceInfo();
         Assert.False(Race.V_IsOpenRace);
         Assert.Null(Race.V_GetRaceInfo);
@@ -300,6 +301,9 @@ public class RaceTests : LobbyTest
         Assert.Equal(new[] { "Top44", "5", "$20000", "Pays out in 1d 01:01:01", "me" },
             new[] { week.UserRank.spriteName, week.RankNum.text, week.UserBonus.text, week.UserTime.text, week.UserHeadIcon.spriteName });
         Assert.True(week.Btn.activeSelf);
+
+        Setting.m_WeekRankSelf = null;
+        Object.Instantiate(prefab).F_initTopInfo(EM_TopStyle.ThisWeek, EM_TopStyle.ThisWeek);
 
         TopInfoSelf_pre month = Object.Instantiate(prefab);
         month.F_initTopInfo(EM_TopStyle.ThisMonth, EM_TopStyle.ThisMonth);

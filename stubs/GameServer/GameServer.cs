@@ -125,9 +125,9 @@ public class GameServer
             NameValueCollection form = HttpUtility.ParseQueryString(new StreamReader(context.Request.InputStream).ReadToEnd());
             string answer;
             lock (this) answer = Answer(context.Request.Url.AbsolutePath.Trim('/'), form);
-            byte[] body = Encoding.UTF8.GetBytes(answer);
+            byte[] body = Encoding.UTF8.GetBytes(answer ?? string.Empty);
             context.Response.StatusCode = answer == null ? 404 : 200;
-            context.Response.OutputStream.Write(body ?? new byte[0], 0, body?.Length ?? 0);
+            context.Response.OutputStream.Write(body, 0, body.Length);
             context.Response.Close();
         }
     }

@@ -15,7 +15,7 @@ public class AtlasMgr
     private Dictionary<string, AtlasRes> m_ResDic = new Dictionary<string, AtlasRes>();
 
     /// <summary>
-    /// 把图片做成只有一张图的图集(图名为ResName)，给Sprite使用
+    /// 把图片做成只有一张图的图集(图名为ResName)，给Sprite使用；已保存的图集直接使用
     /// </summary>
     public void F_ChangeImageAtlasFromResPack(UISprite Sprite, string ResName, Texture2D Texture, string ShaderName, string Tag = "")
     {
@@ -23,11 +23,14 @@ public class AtlasMgr
         {
             return;
         }
-        UIAtlas.Sprite sprite = new UIAtlas.Sprite();
-        sprite.name = ResName;
-        sprite.width = Texture.width;
-        sprite.height = Texture.height;
-        AddAtlas(ResName, Texture, ShaderName, Tag).spriteList.Add(sprite);
+        if (!F_IsImgInResDic(ResName))
+        {
+            UIAtlas.Sprite sprite = new UIAtlas.Sprite();
+            sprite.name = ResName;
+            sprite.width = Texture.width;
+            sprite.height = Texture.height;
+            AddAtlas(ResName, Texture, ShaderName, Tag).spriteList.Add(sprite);
+        }
         F_ChangeImageAtlas(Sprite, ResName);
     }
 

@@ -139,6 +139,10 @@ public class RaceDB : DataBase
             m_RaceInfo.m_poolNum = race.Attributes["pool"].Value;
             m_RaceInfo.m_PopNum = int.Parse(race.Attributes["pop"].Value);
         }
+        else
+        {
+            m_RaceInfo = null;
+        }
         ReadRanks(m_AllGetRewardInfo, "all");
         ReadRanks(m_NearRankInfo, "near");
         ReadRanks(m_RankRewardInfo, "history");

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// 帧动画：按图集中图片的顺序，每秒换AnimPlaySpeed帧Sprite的图片；每放完一遍按名字回调，循环时再从头放
+/// 帧动画：按图集中图片的顺序，每秒换AnimPlaySpeed帧Sprite的图片，每换一帧按名字回调；循环时放完再从头放
 /// </summary>
 public class AnimHandle
 {
@@ -12,7 +12,7 @@ public class AnimHandle
     public float AnimPlaySpeed = 10f;
 
     /// <summary>
-    /// 当前的帧，放完一遍时等于帧数
+    /// 当前的帧，放完一遍时回调看到的等于帧数；没有帧时只往上数
     /// </summary>
     public int AnimPlayIndex;
 
@@ -30,10 +30,14 @@ public class AnimHandle
     }
 
     /// <summary>
-    /// 图集中的图片依次作为帧
+    /// 图集中的图片依次作为帧，图集为null时没有帧
     /// </summary>
     public void F_AddAnimAtlas(UIAtlas Atlas)
     {
+        if (Atlas == null)
+        {
+            return;
+        }
         foreach (UIAtlas.Sprite sprite in Atlas.spriteList)
         {
             m_FrameList.Add(sprite.name);
@@ -46,7 +50,7 @@ public class AnimHandle
     }
 
     /// <summary>
-    /// 开始播放：IfLoop放完再从头放，IfFromStart从第一帧开始，放完一遍时回调CallbackObj的CallbackName
+    /// 开始播放：IfLoop放完再从头放，IfFromStart从第一帧开始，每换一帧回调CallbackObj的CallbackName
     /// </summary>
     public void F_StartPlayAnim(bool IfLoop, bool IfFromStart, GameObject CallbackObj, string CallbackName)
     {
@@ -82,24 +86,22 @@ public class AnimHandle
         }
         m_FrameTimeGo -= 1f / AnimPlaySpeed;
         AnimPlayIndex++;
+        if (m_CallbackObj != null)
+        {
+            m_CallbackObj.SendMessage(m_CallbackName);
+        }
+        if (!m_IsPlaying || m_FrameList.Count == 0)
+        {
+            return;
+        }
         if (AnimPlayIndex >= m_FrameList.Count)
         {
-            if (m_CallbackObj != null)
-            {
-                m_CallbackObj.SendMessage(m_CallbackName);
-            }
             if (!m_IfLoop)
             {
                 m_IsPlaying = false;
-            }
-            if (!m_IsPlaying)
-            {
                 return;
             }
-            if (AnimPlayIndex >= m_FrameList.Count)
-            {
-                AnimPlayIndex = 0;
-            }
+            AnimPlayIndex = 0;
         }
         m_PlayObj.spriteName = m_FrameList[AnimPlayIndex];
     }

@@ -49,13 +49,13 @@ public class FlyIcon_pre : MonoBehaviour
 }
 
 /// <summary>
-/// 收集条的钻石：飞到钻石数上
+/// 收集条的钻石：从调用者放好的位置(格子上)飞到钻石数上
 /// </summary>
 public class DiamondPoint_pre : FlyIcon_pre
 {
     public void F_Init(float OriginX, float OriginY, float EndX, float EndY, float Z)
     {
-        StartFly(new Vector3(OriginX, OriginY, Z), new Vector3(EndX, EndY, Z), null, null);
+        StartFly(transform.localPosition, new Vector3(EndX, EndY, Z), null, null);
     }
 }
 

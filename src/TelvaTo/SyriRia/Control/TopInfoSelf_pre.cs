@@ -33,8 +33,8 @@ public class TopInfoSelf_pre : ViewBase
         if (m_info != null)
         {
             ShowInfo();
+            F_StartGetIcon();
         }
-        F_StartGetIcon();
     }
 
     public void ReflushTime()
@@ -127,14 +127,14 @@ public class TopInfoSelf_pre : ViewBase
                         m_ControlMgr.m_AtlasMgr.F_ChangeImageAtlas(UserHeadIcon, m_info.FBId, "AllPngWH", string.Empty);
                         UserHeadIcon.transform.localScale = new Vector3(76, 76, 1);
                     }
-                else
-                {
-                    if (!m_IsDownLoadIcon)
+                    else
                     {
-                        m_IsDownLoadIcon = true;
-                        FB.API(FaceBookHelper.GetPictureURL(m_info.FBId, 64, 64), Facebook.HttpMethod.GET, Picture_Callback);
+                        if (!m_IsDownLoadIcon)
+                        {
+                            m_IsDownLoadIcon = true;
+                            FB.API(FaceBookHelper.GetPictureURL(m_info.FBId, 64, 64), Facebook.HttpMethod.GET, Picture_Callback);
+                        }
                     }
-                }
                 }
             }
         }
