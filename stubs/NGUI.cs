@@ -89,7 +89,7 @@ public class UIScrollBar : MonoBehaviour
     }
 }
 
-/// <summary>Turns the frames of a sprite animation while enabled.</summary>
+/// <summary>A sprite animation component: only a component the views find and enable; it turns no frames here.</summary>
 public class UISpriteAnimation : MonoBehaviour
 {
 }
@@ -165,7 +165,7 @@ public class UIDraggablePanel : MonoBehaviour
     public OnDragFinished onDragFinished;
 }
 
-/// <summary>Centres its dragged panel on the child nearest the middle.</summary>
+/// <summary>The centring component of a dragged panel: only a component the views find; it centres nothing itself (CenterOnChildExt moves the list).</summary>
 public class UICenterOnChild : MonoBehaviour
 {
 }

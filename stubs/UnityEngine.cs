@@ -34,7 +34,6 @@ namespace UnityEngine
         [NonSerialized] internal readonly List<Component> m_Components = new List<Component>();
         [NonSerialized] internal bool m_IsAsset;
         public string tag = "Untagged";
-        public int layer;
         public bool activeSelf { get; private set; } = true;
 
         public GameObject() : this("New Game Object") { }
@@ -103,7 +102,6 @@ namespace UnityEngine
         [NonSerialized] private GameObject m_GameObject;
         public GameObject gameObject { get { return m_GameObject; } internal set { m_GameObject = value; name = value.name; } }
         public Transform transform { get { return gameObject.transform; } }
-        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
         public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(); }
@@ -126,7 +124,6 @@ namespace UnityEngine
         [NonSerialized] internal bool m_Started;
 
         public void Invoke(string methodName, float time) { EngineHost.Schedule(this, methodName, time); }
-        public void CancelInvoke(string methodName) { EngineHost.s_Invokes.RemoveAll(i => i.Owner == this && i.Method == methodName); }
         public Coroutine StartCoroutine(IEnumerator routine) { return EngineHost.StartCoroutine(this, routine); }
         public Coroutine StartCoroutine(string methodName)
         {

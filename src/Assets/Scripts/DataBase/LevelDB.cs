@@ -52,18 +52,32 @@ public class LevelDB : DataBase, EventHandler
     private XmlDocument m_xmlDoc = new XmlDocument();
 
     public int V_Level { get; set; }
-    public string V_UserId { get; set; } = string.Empty;
+    private string m_UserId = string.Empty;
+    public string V_UserId
+    {
+        get { return m_UserId; }
+        set { m_UserId = value; }
+    }
     public bool V_IsFbLogin { get; set; }
 
+    private string m_fbShowBonus = "0";
     /// <summary>
     /// 登录Facebook奖励的筹码
     /// </summary>
-    public string V_fbShowBonus { get; set; } = "0";
+    public string V_fbShowBonus
+    {
+        get { return m_fbShowBonus; }
+        set { m_fbShowBonus = value; }
+    }
 
+    private Dictionary<string, string[]> m_Friend = new Dictionary<string, string[]>();
     /// <summary>
     /// FB好友：FBID → 名字, 头像地址
     /// </summary>
-    public Dictionary<string, string[]> V_Friend { get; } = new Dictionary<string, string[]>();
+    public Dictionary<string, string[]> V_Friend
+    {
+        get { return m_Friend; }
+    }
 
     /// <summary>
     /// 玩游戏的FB好友个数
@@ -133,8 +147,16 @@ public class LevelDB : DataBase, EventHandler
         public string m_SpriteName = string.Empty;
     }
 
-    public List<CollectMission> V_CollectMission { get; } = new List<CollectMission>();
-    public List<CollectBonus> V_CollectMissionBonus { get; } = new List<CollectBonus>();
+    private List<CollectMission> m_CollectMission = new List<CollectMission>();
+    public List<CollectMission> V_CollectMission
+    {
+        get { return m_CollectMission; }
+    }
+    private List<CollectBonus> m_CollectMissionBonus = new List<CollectBonus>();
+    public List<CollectBonus> V_CollectMissionBonus
+    {
+        get { return m_CollectMissionBonus; }
+    }
 }
 
 /// <summary>

@@ -307,29 +307,64 @@ public partial class SlotsMachineDB : DataBase
 
     public EM_RewardStyle V_RewardStyle { get; set; }
 
+    private string m_DiamondBarName = string.Empty;
     /// <summary>
     /// 收集条的样式("DiamondBar"、"ArcticBar"、"TellersBar"、"WalletBar"、"GeniesBar"、"HattersBar")和本次收集的格子
     /// </summary>
-    public string V_DiamondBarName { get; set; } = string.Empty;
-    public List<int> V_DiamondList { get; set; } = new List<int>();
+    public string V_DiamondBarName
+    {
+        get { return m_DiamondBarName; }
+        set { m_DiamondBarName = value; }
+    }
+    private List<int> m_DiamondList = new List<int>();
+    public List<int> V_DiamondList
+    {
+        get { return m_DiamondList; }
+        set { m_DiamondList = value; }
+    }
     public int V_IconNowNum { get; set; }
     public int V_IconFullNum { get; set; }
     public int V_IconFullNumOld { get; set; }
     public float V_IconBonus { get; set; }
 
-    public string V_JackPotBarName { get; set; } = string.Empty;
-    public string V_AllJackPotBonusType { get; set; } = string.Empty;
+    private string m_JackPotBarName = string.Empty;
+    public string V_JackPotBarName
+    {
+        get { return m_JackPotBarName; }
+        set { m_JackPotBarName = value; }
+    }
+    private string m_AllJackPotBonusType = string.Empty;
+    public string V_AllJackPotBonusType
+    {
+        get { return m_AllJackPotBonusType; }
+        set { m_AllJackPotBonusType = value; }
+    }
 
+    private string m_BgTitle = string.Empty;
     /// <summary>
     /// 标题图片名，和轮换显示的标题图片名(逗号分隔)
     /// </summary>
-    public string V_BgTitle { get; set; } = string.Empty;
-    public string V_BgTitleList { get; set; } = string.Empty;
+    public string V_BgTitle
+    {
+        get { return m_BgTitle; }
+        set { m_BgTitle = value; }
+    }
+    private string m_BgTitleList = string.Empty;
+    public string V_BgTitleList
+    {
+        get { return m_BgTitleList; }
+        set { m_BgTitleList = value; }
+    }
 
+    private List<string> m_UnicornMagicManList = new List<string>();
     /// <summary>
     /// 免费摇奖中固定的格子
     /// </summary>
-    public List<string> V_UnicornMagicManList { get; set; } = new List<string>();
+    public List<string> V_UnicornMagicManList
+    {
+        get { return m_UnicornMagicManList; }
+        set { m_UnicornMagicManList = value; }
+    }
 
     /// <summary>
     /// 重新计算摇奖的花费，通知下注变化
@@ -350,18 +385,43 @@ public partial class SlotsMachineDB : DataBase
     }
 
     //小游戏和弹窗
+    private string m_SpinBonus2 = string.Empty;
     /// <summary>
     /// 选择框小游戏：背景音乐名(空为没有)，主图、各选择框(“|”分隔)和开场动画的位置("x,y,z")
     /// </summary>
-    public string V_SpinBonus2 { get; set; } = string.Empty;
-    public string V_SpinBonusMain { get; set; } = string.Empty;
-    public string V_SpinBonusBtn { get; set; } = string.Empty;
-    public string V_SpinBonusAnim { get; set; } = string.Empty;
+    public string V_SpinBonus2
+    {
+        get { return m_SpinBonus2; }
+        set { m_SpinBonus2 = value; }
+    }
+    private string m_SpinBonusMain = string.Empty;
+    public string V_SpinBonusMain
+    {
+        get { return m_SpinBonusMain; }
+        set { m_SpinBonusMain = value; }
+    }
+    private string m_SpinBonusBtn = string.Empty;
+    public string V_SpinBonusBtn
+    {
+        get { return m_SpinBonusBtn; }
+        set { m_SpinBonusBtn = value; }
+    }
+    private string m_SpinBonusAnim = string.Empty;
+    public string V_SpinBonusAnim
+    {
+        get { return m_SpinBonusAnim; }
+        set { m_SpinBonusAnim = value; }
+    }
 
+    private Dictionary<int, List<long>> m_SpinBonus = new Dictionary<int, List<long>>();
     /// <summary>
     /// 选择框小游戏的结果：[1]是依次翻开的数值；可以选的次数
     /// </summary>
-    public Dictionary<int, List<long>> v_SpinBonus { get; set; } = new Dictionary<int, List<long>>();
+    public Dictionary<int, List<long>> v_SpinBonus
+    {
+        get { return m_SpinBonus; }
+        set { m_SpinBonus = value; }
+    }
     public int v_SpinBonusNum { get; set; }
 
     /// <summary>
@@ -376,26 +436,41 @@ public partial class SlotsMachineDB : DataBase
     /// </summary>
     public float StopSpinTime;
 
+    private string m_SpecShowImg = string.Empty;
     /// <summary>
     /// 特殊规则弹窗：图片名和背景的透明度
     /// </summary>
-    public string V_SpecShowImg { get; set; } = string.Empty;
+    public string V_SpecShowImg
+    {
+        get { return m_SpecShowImg; }
+        set { m_SpecShowImg = value; }
+    }
     public float V_SpecShowTransparent { get; set; }
     public bool jackPotCollectFlag;
     public bool allJackPotPlaying;
 
+    private string m_MiniGameNameEffOnce = string.Empty;
     /// <summary>
     /// 小游戏开场特效的序号(空为没有)
     /// </summary>
-    public string V_MiniGameNameEffOnce { get; set; } = string.Empty;
+    public string V_MiniGameNameEffOnce
+    {
+        get { return m_MiniGameNameEffOnce; }
+        set { m_MiniGameNameEffOnce = value; }
+    }
 
     /// <summary>
     /// 五连的弹窗关闭时要先收起(上方还有显示)
     /// </summary>
     public bool V_IfTopFiveOfAKind { get; set; }
 
+    private string m_EnterSound = string.Empty;
     /// <summary>
     /// 进入机器时的主题音乐，空为没有
     /// </summary>
-    public string V_EnterSound { get; set; } = string.Empty;
+    public string V_EnterSound
+    {
+        get { return m_EnterSound; }
+        set { m_EnterSound = value; }
+    }
 }

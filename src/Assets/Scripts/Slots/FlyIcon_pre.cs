@@ -72,15 +72,10 @@ public class WalletPoint_pre : FlyIcon_pre
 }
 
 /// <summary>
-/// 收集的图标：飞到收集条上，到达后收集条EndWalletPoint
+/// 收集的图标：和钱包一样飞到收集条上，到达后收集条EndWalletPoint
 /// </summary>
-public class CollectSpriteIcon_pre : FlyIcon_pre
+public class CollectSpriteIcon_pre : WalletPoint_pre
 {
-    public void F_Init(float OriginX, float OriginY, float EndX, float EndY)
-    {
-        float z = transform.localPosition.z;
-        StartFly(new Vector3(OriginX, OriginY, z), new Vector3(EndX, EndY, z), transform.parent, "EndWalletPoint");
-    }
 }
 
 /// <summary>

@@ -20,7 +20,7 @@ public class SlotsAndRewardMgr : MonoBehaviour
     /// <summary>
     /// 收集条各样式的初始化
     /// </summary>
-    private static readonly Dictionary<string, string> s_DiamondBarInit = new Dictionary<string, string>
+    private static readonly Dictionary<string, string> m_DiamondBarInit = new Dictionary<string, string>
     {
         { "DiamondBar", "InitDiamond" },
         { "ArcticBar", "InitTellers" },
@@ -40,7 +40,7 @@ public class SlotsAndRewardMgr : MonoBehaviour
             addOn.SendMessage("InitScr", gameObject);
 
             string init;
-            if (addOn.GetComponent<DiamondBar_pre>() != null && s_DiamondBarInit.TryGetValue(slotsDB.V_DiamondBarName, out init))
+            if (addOn.GetComponent<DiamondBar_pre>() != null && m_DiamondBarInit.TryGetValue(slotsDB.V_DiamondBarName, out init))
             {
                 addOn.SendMessage(init);
             }
