@@ -3,13 +3,6 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 
-/// <summary>An alert whose panel is not in the project: it keeps the parameter it was opened with.</summary>
-public class ParamAlert : MonoBehaviour, AlertHandler
-{
-    public string m_Param;
-    public void F_ShowAlert(string Parameter) { m_Param = Parameter; }
-}
-
 /// <summary>
 /// A machine "Reels" of five reels of three cells (100 x 100, cell 0 at (-200, 100)), bet 2 at OpenRule 25,
 /// whose add-ons start from the scene's "SlotsAndReward" object.
@@ -59,11 +52,6 @@ public abstract class AddOnTest : ServerTest
         m_Ctrl.m_EventMgr.SendEvent(id, p1, p2);
     }
 
-    protected static T Prefab<T>() where T : Component
-    {
-        return EngineHost.MakePrefab<T>(typeof(T).Name);
-    }
-
     /// <summary>A prefab of plain art: inactive children of the given names.</summary>
     protected static GameObject Art(string name, params string[] children)
     {
@@ -71,25 +59,6 @@ public abstract class AddOnTest : ServerTest
         Kids(go, children);
         EngineHost.PutResource("Art/" + name, go);
         return go;
-    }
-
-    /// <summary>Inactive children of the given names.</summary>
-    protected static GameObject[] Kids(object parent, params string[] names)
-    {
-        Transform p = parent as Transform ?? (parent as GameObject ?? ((Component)parent).gameObject).transform;
-        return names.Select(n =>
-        {
-            GameObject c = new GameObject(n);
-            c.transform.parent = p;
-            c.SetActive(false);
-            return c;
-        }).ToArray();
-    }
-
-    protected static T[] Kids<T>(object parent, int count) where T : Component
-    {
-        return Kids(parent, Enumerable.Range(0, count).Select(i => typeof(T).Name + i).ToArray())
-            .Select(g => { g.SetActive(true); return g.AddComponent<T>(); }).ToArray();
     }
 
     /// <summary>A PNG of that size in the machine's pack (only its header: the placeholder keeps the size).</summary>

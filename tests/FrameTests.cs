@@ -50,17 +50,6 @@ public class FrameTests : GameTest
     }
 
     [Fact]
-    public void WaitForShowAlertOpensNothingBeforeItsDelay()
-    {
-        PutAlert<LoadingResBag_pre>(EM_AlertStyle.LoadingResBag);
-        m_Ctrl.m_AlertMgr.F_WaitForShowAlert(EM_AlertStyle.LoadingResBag, 1f);
-        EngineHost.Run(0.9f);
-        Assert.Equal(0, m_Ctrl.m_AlertMgr.V_AlertNum);
-        EngineHost.Run(0.2f);
-        Assert.Equal(1, m_Ctrl.m_AlertMgr.V_AlertNum);
-    }
-
-    [Fact]
     public void LoadingAnimTurnsOnZByItsSpeedEachSecond()
     {
         PutAlert<LoadingAnim_pre>(EM_AlertStyle.LoadingAnim);

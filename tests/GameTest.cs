@@ -1,10 +1,18 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>An alert whose panel is not in the project: it keeps the parameter it was opened with.</summary>
+public class ParamAlert : MonoBehaviour, AlertHandler
+{
+    public string m_Param;
+    public void F_ShowAlert(string Parameter) { m_Param = Parameter; }
+}
 
 /// <summary>
 /// A fresh scene with the game's start, the "ControlMgr" object, as each test's ground.
@@ -31,6 +39,34 @@ public abstract class GameTest
     protected T OpenAlert<T>() where T : Component
     {
         return m_Ctrl.GetComponentInChildren<T>();
+    }
+
+    /// <summary>A prefab of a T as the editor makes it; under parent when given, for a view field of the parent.</summary>
+    protected static T Prefab<T>(Component parent = null) where T : Component
+    {
+        T view = EngineHost.MakePrefab<T>(typeof(T).Name);
+        if (parent != null) view.transform.parent = parent.transform;
+        return view;
+    }
+
+    /// <summary>Inactive children of the given names.</summary>
+    protected static GameObject[] Kids(object parent, params string[] names)
+    {
+        Transform p = parent as Transform ?? (parent as GameObject ?? ((Component)parent).gameObject).transform;
+        return names.Select(n =>
+        {
+            GameObject c = new GameObject(n);
+            c.transform.parent = p;
+            c.SetActive(false);
+            return c;
+        }).ToArray();
+    }
+
+    /// <summary>count active children holding a T each, for a view's array field.</summary>
+    protected static T[] Kids<T>(object parent, int count) where T : Component
+    {
+        return Kids(parent, Enumerable.Range(0, count).Select(i => typeof(T).Name + i).ToArray())
+            .Select(g => { g.SetActive(true); return g.AddComponent<T>(); }).ToArray();
     }
 }
 

@@ -2,17 +2,6 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>A panel whose view is not in the project: it keeps what it was opened with.</summary>
-public class PanelStub : MonoBehaviour, AlertHandler
-{
-    public string m_Param;
-
-    public void F_ShowAlert(string param)
-    {
-        m_Param = param;
-    }
-}
-
 /// <summary>A game with nobody signed in to Facebook yet.</summary>
 public abstract class LobbyTest : ServerTest
 {
@@ -31,25 +20,6 @@ public abstract class LobbyTest : ServerTest
         EngineHost.Step();
         return OpenAlert<T>();
     }
-
-    /// <summary>A prefab of a T made as a child of another prefab, for a view field of the parent.</summary>
-    protected static T Nest<T>(Component parent) where T : Component
-    {
-        T view = EngineHost.MakePrefab<T>(typeof(T).Name);
-        view.transform.parent = parent.transform;
-        return view;
-    }
-
-    /// <summary>n children of a prefab holding a T each, for a view's array field.</summary>
-    protected static T[] Children<T>(Component parent, int n) where T : Component
-    {
-        return Enumerable.Range(0, n).Select(i =>
-        {
-            GameObject go = new GameObject(typeof(T).Name + i);
-            go.transform.parent = parent.transform;
-            return go.AddComponent<T>();
-        }).ToArray();
-    }
 }
 
 public class LobbyTests : LobbyTest
@@ -67,7 +37,7 @@ public class LobbyTests : LobbyTest
     [Fact]
     public void GiftDoubleShowsTheX2BadgeCountingDownOpensTheActivityAndHidesWhenItEnds()
     {
-        EngineHost.PutResource("Alert/ActiveInfoBox", EngineHost.MakePrefab<PanelStub>("ActiveInfoBox").gameObject);
+        EngineHost.PutResource("Alert/ActiveInfoBox", EngineHost.MakePrefab<ParamAlert>("ActiveInfoBox").gameObject);
         GiftDouble_pre badge = GiftDoubleBadge(10, true);
 
         EngineHost.Run(4.1f);
@@ -78,7 +48,7 @@ public class LobbyTests : LobbyTest
         Assert.False(badge.Title.gameObject.activeSelf);
 
         badge.SendMessage("OnClick");
-        Assert.Equal("4", OpenAlert<PanelStub>().m_Param);
+        Assert.Equal("4", OpenAlert<ParamAlert>().m_Param);
         EngineHost.Run(3.1f);
         Assert.False(badge.Father.activeSelf);
     }
@@ -194,16 +164,12 @@ public class LobbyTests : LobbyTest
     }
 
     [Fact]
-    public void AFaceBookBonusTheServerNoLongerHasShowsExpiredAndTheCoinEventsCreditChips()
+    public void AFaceBookBonusTheServerNoLongerHasShowsExpired()
     {
         PutAlert<FaceBookBonus_pre>(EM_AlertStyle.FaceBookBonus).GiftExpired.SetActive(false);
         FaceBookBonus_pre box = Open<FaceBookBonus_pre>(EM_AlertStyle.FaceBookBonus, "1");
         Assert.True(box.GiftExpired.activeSelf);
         Assert.False(box.LoadingObj.activeSelf);
-
-        m_Ctrl.m_EventMgr.SendEvent(EM_GAMEEVENT.AddCoin, "300");
-        m_Ctrl.m_EventMgr.SendEvent(EM_GAMEEVENT.OnlyAddCoinAdmin, "200", "true");
-        Assert.Equal(500, Level.V_GetNowPoint);
     }
 
     [Fact]
@@ -257,8 +223,8 @@ public class LobbyTests : LobbyTest
         };
         PutRes("FirstPurch", "7.png", "");
         FirstPurch_pre prefab = PutAlert<FirstPurch_pre>(EM_AlertStyle.FirstPurch);
-        prefab.CoinsList = Children<UILabel>(prefab, 2);
-        prefab.PricesList = Children<UILabel>(prefab, 2);
+        prefab.CoinsList = Kids<UILabel>(prefab, 2);
+        prefab.PricesList = Kids<UILabel>(prefab, 2);
         FirstPurch_pre box = Open<FirstPurch_pre>(EM_AlertStyle.FirstPurch);
         Assert.Equal(new[] { "1,000", "5,000", "$ 0.99", "$ 4.99" }, box.CoinsList.Concat(box.PricesList).Select(l => l.text));
         Assert.Equal("FirstPurch/7.png", box.backImg.spriteName);

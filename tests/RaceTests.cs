@@ -69,7 +69,7 @@ public class RaceTests : LobbyTest
         SeedRaces();
         Listen(EM_GAMEEVENT.RaceOpenValue);
         RaceNoFBLoginPanel_pre prefab = EngineHost.MakePrefab<RaceNoFBLoginPanel_pre>("Race");
-        prefab.RankInfo = Nest<RaceRank_pre>(prefab);
+        prefab.RankInfo = Prefab<RaceRank_pre>(prefab);
         prefab.RankInfo.RankBoxPre = EngineHost.MakePrefab<RaceRankBox_pre>("RankBox").gameObject;
         RaceNoFBLoginPanel_pre panel = Object.Instantiate(prefab);
         panel.InitRaceBegin();
@@ -106,9 +106,9 @@ public class RaceTests : LobbyTest
     {
         SeedRaces();
         RaceStartRacePanel_pre prefab = EngineHost.MakePrefab<RaceStartRacePanel_pre>("RaceStart");
-        prefab.PlayerInfo_1 = Nest<RacePlayer_pre>(prefab);
-        prefab.PlayerInfo_2 = Nest<RacePlayer_pre>(prefab);
-        prefab.PlayerInfo_3 = Nest<RacePlayer_pre>(prefab);
+        prefab.PlayerInfo_1 = Prefab<RacePlayer_pre>(prefab);
+        prefab.PlayerInfo_2 = Prefab<RacePlayer_pre>(prefab);
+        prefab.PlayerInfo_3 = Prefab<RacePlayer_pre>(prefab);
         RaceStartRacePanel_pre panel = Object.Instantiate(prefab);
         RacePlayer_pre[] rows = { panel.PlayerInfo_1, panel.PlayerInfo_2, panel.PlayerInfo_3 };
 
@@ -132,9 +132,9 @@ public class RaceTests : LobbyTest
     {
         SeedRaces();
         RaceMorePanel_pre prefab = EngineHost.MakePrefab<RaceMorePanel_pre>("RaceMore");
-        prefab.HistoryInfo = Nest<RaceHistory_pre>(prefab);
+        prefab.HistoryInfo = Prefab<RaceHistory_pre>(prefab);
         prefab.HistoryInfo.ItemPre = EngineHost.MakePrefab<EndRankInfo_pre>("EndRank").gameObject;
-        prefab.RewardInfo = Nest<RaceReward_pre>(prefab);
+        prefab.RewardInfo = Prefab<RaceReward_pre>(prefab);
         prefab.RewardInfo.ItemPre = EngineHost.MakePrefab<RaceRewardBox_pre>("RewardBox").gameObject;
         prefab.MoreInfoOpen.eventReceiver = prefab.gameObject;
         prefab.MoreInfoOpen.callWhenFinished = "MoreInfoPlayEnd";
@@ -246,9 +246,9 @@ public class RaceTests : LobbyTest
         Level.V_CollectMission.Add(new LevelDB.CollectMission { m_ExtraBonus = 8000, m_LV = 6 });
         for (int i = 0; i < 8; i++) Level.V_CollectMissionBonus.Add(new LevelDB.CollectBonus { m_SpriteBonus = 100 * (i + 1), m_SpriteName = "item" + i });
         CollectMissionInfo_pre prefab = EngineHost.MakePrefab<CollectMissionInfo_pre>("Collect");
-        prefab.CollectListLab = Children<UILabel>(prefab, 5);
-        prefab.CollectListSprite = Children<UISprite>(prefab, 5);
-        prefab.CollectListSpriteBG = Children<UISprite>(prefab, 5);
+        prefab.CollectListLab = Kids<UILabel>(prefab, 5);
+        prefab.CollectListSprite = Kids<UISprite>(prefab, 5);
+        prefab.CollectListSpriteBG = Kids<UISprite>(prefab, 5);
         ParentStub list = new GameObject("CollectList").AddComponent<ParentStub>();
         CollectMissionInfo_pre row = Object.Instantiate(prefab);
 

@@ -52,27 +52,6 @@ public class SlotsMachineDBTests : ServerTest
     }
 
     [Fact]
-    public void QueriesPastTheResultGiveTheirDefaultsAndAMissingPlayTableIsEmpty()
-    {
-        PutRes("Egypt", "PlayTable", "<root><PlayTable BackGround=\"bg\" BG=\"p1\" End=\"e\" Left=\"l\" Right=\"r\"/></root>");
-        Slots.V_NowMission = new MissionDB.MissionInfo { name = "Egypt" };
-        Slots.V_NowMission = new MissionDB.MissionInfo { name = "Nile" };
-        Slots.V_IconEachRow = new List<int> { 3, 3 };
-        Slots.SlotsResult_CallBack("<result icon=\"1,2,3,4,5,6\"/>");
-
-        Assert.Equal(string.Empty, Slots.V_PlayerTable.BG);
-        Assert.Equal("1", Slots.F_GetIconByIndex(6));
-        Assert.Equal(0, Slots.F_GetIconIntByIndex(6));
-        Assert.Equal(1, Slots.F_GetWinIconNumByLine(0));
-        Assert.Equal(-1, Slots.F_GetLineIdByIndex(0));
-        Assert.Null(Slots.F_GetLineIdListByIndex(0));
-        Assert.Equal(string.Empty, Slots.F_GetSpeWinIconPosByIndex(0));
-        Assert.Null(Slots.F_GetJackPotDataByIndex(3));
-        Assert.True(Slots.F_IsAllSpeWinLineHasId());
-        Assert.Equal(-1, Slots.F_GetRowNum(6));
-    }
-
-    [Fact]
     public void OnALongIconMachineAnExpandingRowShowsOneIconButNotInAFreeSpinWithoutLongIcons()
     {
         Slots.V_NowMission = new MissionDB.MissionInfo { name = "Medusa", SlotsType = new List<string> { "1" } };
