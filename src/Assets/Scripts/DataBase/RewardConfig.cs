@@ -13,11 +13,7 @@ public class RewardConfig : DataBase
     {
         SlotsMachineDB slots = m_ControlMgr.m_DBMgr.m_slotsDB;
         int row = slots.F_GetRowNum(IconIndex);
-        int first = 0;
-        for (int i = 0; i < row; i++)
-        {
-            first += slots.V_IconEachRow[i];
-        }
+        int first = slots.F_GetRowFirstIndex(row);
         float iconHeight = (float)slots.V_RowPexL / slots.V_IconEachRow[row];
         float x = (row - (slots.V_IconEachRow.Count - 1) / 2f) * slots.V_RowPexW;
         float y = slots.V_RowPexL / 2f - (IconIndex - first + 0.5f) * iconHeight;

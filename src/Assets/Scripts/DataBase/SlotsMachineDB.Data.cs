@@ -252,16 +252,25 @@ public partial class SlotsMachineDB : DataBase
         foreach (string row in ExpandingRowListNext)
         {
             int r = int.Parse(row);
-            int first = 0;
-            for (int i = 0; i < r; i++)
-            {
-                first += m_IconEachRow[i];
-            }
+            int first = F_GetRowFirstIndex(r);
             for (int i = first; i < first + m_IconEachRow[r]; i++)
             {
                 m_slotsIcon[i] = m_slotsIcon[first];
             }
         }
+    }
+
+    /// <summary>
+    /// 第Row行第一格的序号(格子按行编号)
+    /// </summary>
+    public int F_GetRowFirstIndex(int Row)
+    {
+        int first = 0;
+        for (int i = 0; i < Row; i++)
+        {
+            first += m_IconEachRow[i];
+        }
+        return first;
     }
 
     //下注和附加玩法

@@ -33,12 +33,7 @@ public class SlotsRewardMgr : MonoBehaviour
         {
             return;
         }
-        SlotsMachineDB slotsDB = ViewBase.m_ControlMgr.m_DBMgr.m_slotsDB;
-        int first = 0;
-        for (int i = 0; i < Row; i++)
-        {
-            first += slotsDB.V_IconEachRow[i];
-        }
+        int first = ViewBase.m_ControlMgr.m_DBMgr.m_slotsDB.F_GetRowFirstIndex(Row);
         GameObject wild = (GameObject)Instantiate(BigWildPre);
         wild.transform.parent = transform;
         wild.transform.localPosition = new Vector3(ViewBase.m_ControlMgr.m_DBMgr.m_RewardConfig.F_GetPosByIconIndex(first).x, 0f, 0f);
