@@ -183,6 +183,10 @@ public class JackPotBarTests : AddOnTest
         Assert.InRange(long.Parse(jp.minorValue.text.Trim('$').Replace(",", "")), 10000, 12000);
         EngineHost.Run(21f);
         Assert.Equal(new[] { "$21,000", "$25,000", "$80,000" }, new[] { jp.minorValue.text, jp.majorValue.text, jp.megaValue.text });
+        m_Mission.AllJackPot = new long[] { 21010, 25000, 80000 };
+        Send(EM_GAMEEVENT.slotsResultOk);
+        EngineHost.Run(1f);
+        Assert.Equal("$21,010", jp.minorValue.text);
 
         jp.SendMessage("OnClickThreeJackPot3");
         Assert.Equal(new[] { false, false, true }, Shown(jp.BetObj2));
@@ -208,7 +212,7 @@ public class JackPotBarTests : AddOnTest
         Assert.True(bar.GrandMinBet.activeSelf);
         Assert.Equal("100.00", bar.GrandMinBetLab.text);
 
-        Slots.F_SetJackPotMission("1_3_10_600.5_100,2_1_20_9500_100,4_2_30_51000_100");
+        OnCommaLocale(() => Slots.F_SetJackPotMission("1_3_10_600.5_100,2_1_20_9500_100,4_2_30_51000_100"));
         Send(EM_GAMEEVENT.slotsResultOk);
         EngineHost.Run(0.5f);
         Assert.InRange(float.Parse(bar.MiniValue.text), 540f, 560f);

@@ -380,17 +380,21 @@ public class WinPopupTests : AddOnTest
         AudioSource sound = GameObject.Find("Five").GetComponent<AudioSource>();
         Assert.Equal(67f, five.transform.localPosition.x);
         Assert.True(sound.isPlaying);
+        Assert.Equal(0.2f, m_Ctrl.m_AlertMgr.m_AlertBack.alpha);
 
         five.SendMessage("OnClickClose");
         Assert.False(sound.isPlaying);
+        Assert.Equal(0f, m_Ctrl.m_AlertMgr.m_AlertBack.alpha);
         Assert.False(five.Main.activeSelf);
         Assert.False(Slots.V_IfTopFiveOfAKind);
         Assert.Equal(1, m_Ctrl.m_AlertMgr.V_AlertNum);
         EngineHost.Run(0.15f);
         Assert.Equal(0, m_Ctrl.m_AlertMgr.V_AlertNum);
+        Assert.False(m_Ctrl.m_AlertMgr.m_AlertBack.gameObject.activeSelf);
 
         m_Ctrl.m_AlertMgr.F_ShowAlert(EM_AlertStyle.FiveInARow, string.Empty);
         EngineHost.Step();
+        Assert.True(sound == null);
         OpenAlert<FiveInARow_pre>().SendMessage("OnClickClose");
         Assert.Equal(0, m_Ctrl.m_AlertMgr.V_AlertNum);
     }

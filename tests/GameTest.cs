@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -25,6 +26,17 @@ public abstract class GameTest
     {
         EngineHost.Reset();
         m_Ctrl = new GameObject("ControlMgr").AddComponent<ControlMgr>();
+    }
+
+    /// <summary>Runs a step on a device whose locale writes decimals with a comma.</summary>
+    protected static void OnCommaLocale(Action step)
+    {
+        CultureInfo was = CultureInfo.CurrentCulture;
+        CultureInfo comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+        comma.NumberFormat.NumberDecimalSeparator = ",";
+        comma.NumberFormat.NumberGroupSeparator = ".";
+        CultureInfo.CurrentCulture = comma;
+        try { step(); } finally { CultureInfo.CurrentCulture = was; }
     }
 
     /// <summary>Puts the prefab of an alert view under its style's Resources path, as the game's assets hold it.</summary>

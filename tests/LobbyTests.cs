@@ -289,6 +289,15 @@ public class LobbyTests : LobbyTest
     }
 
     [Fact]
+    public void AFriendListAnswerThatIsNoXmlTellsTheFriendListFailed()
+    {
+        Listen(EM_GAMEEVENT.FriendListSortNotOk);
+        m_Ctrl.m_WebHelper.m_ServerUrl = m_Server.Url + "down/";
+        Level.F_GetFBFriendSort();
+        Assert.Equal(new[] { "FriendListSortNotOk:" }, m_Events);
+    }
+
+    [Fact]
     public void InviteSystemLogsInFirstAndWhenTheFriendsQueryFailsFallsBackToTheDefaultDialog()
     {
         FB.SetLocalUser("me", ("f1", "Ann"));

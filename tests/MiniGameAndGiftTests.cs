@@ -7,7 +7,7 @@ public class RedoubleDBTests : ServerTest
         + "<startPopWin pos=\"0,0\" StartBtn=\"0,-100\" WinImg=\"0,50\"/>"
         + "<endPopWin pos=\"0,0\" StartBtn=\"0,-100\" WinImg=\"0,50\" scorePos=\"0,0\"/>"
         + "<gamePanel PosXList=\"-100,0,100\" PosYList=\"0,0,0\" FailsImg=\"fail\" ScoreImg=\"score\" falseLab=\"Miss\""
-        + " CovertImgList=\"box\" CovertImgZoom=\"1\" ContentImgList=\"coin\" Color=\"255,255,0\" NotSelColor=\"90,90,90\""
+        + " CovertImgList=\"box\" CovertImgZoom=\"1,0.5\" ContentImgList=\"coin\" Color=\"255,255,0\" NotSelColor=\"90,90,90\""
         + " UpLabPos=\"0,200\" UpLabSize=\"30,30\" CovertImgSize=\"100,100\"/>"
         + "<errPanel pos=\"0,0\" err1Pos=\"-20,0\" err2Pos=\"20,0\"/>"
         + "<infoPanel pos=\"0,0\" scorePos=\"0,0\" Color=\"255,255,255\" Size=\"20,20\"/>"
@@ -29,7 +29,8 @@ public class RedoubleDBTests : ServerTest
     public void AClassicPickGamePaysTheServersWinAndCountsItsPicks()
     {
         m_Server.Chips = 1000;
-        StartGame(EM_MiniGameType.Selectlimit, "100,0,50,200", "1");
+        OnCommaLocale(() => StartGame(EM_MiniGameType.Selectlimit, "100,0,50,200", "1"));
+        Assert.Equal(new[] { 1f, 0.5f }, Game.V_GetGamePos.CovertImgZoom);
 
         int[] picks = Enumerable.Range(0, 5).Select(i => Game.F_GetShowScore()).ToArray();
 

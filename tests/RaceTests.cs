@@ -76,17 +76,27 @@ public class RaceTests : LobbyTest
         Assert.Equal(new[] { "5000", "00:00:30", "RaceTimeFont" }, new[] { panel.GameRewardPool.text, panel.GameEndTime.text, panel.ProgBackImg.spriteName });
         Assert.Equal(0.7f, panel.GameEndProg.sliderValue, 3);
 
-        EngineHost.Run(2.1f);
+        EngineHost.Run(1.1f);
         RaceRankBox_pre[] rows = panel.RankInfo.ListRoot.GetComponentsInChildren<RaceRankBox_pre>();
         Assert.Equal(new[] { "Ann", "Cy", "Me" }, rows.Select(r => r.NickName.text));
+        EngineHost.Run(1f);
         Assert.Equal(new[] { "Top1", "900 pts", "fbAnn" }, new[] { rows[0].TopNumIcon.spriteName, rows[0].ScoreNum.text, rows[0].HeadIcon.spriteName });
         Assert.True(rows[2].SelfFlag.activeSelf);
         Assert.False(rows[0].SelfFlag.activeSelf);
         Assert.Equal("RaceTimeYello", panel.ProgBackImg.spriteName);
 
+        m_Server.RunningRace.Rewards.RemoveAt(2);
+        Race.F_GetRaceInfo();
+        EngineHost.Run(1f);
+        Assert.False(rows[2].gameObject.activeSelf);
+        m_Server.RunningRace.Rewards.Add(100);
+        Race.F_GetRaceInfo();
+        EngineHost.Run(1f);
+        Assert.True(rows[2].gameObject.activeSelf);
+
         m_Server.RunningRace.Pool = 8000;
         m_Server.RunningRace.EndLenth = 12;
-        EngineHost.Run(19f);
+        EngineHost.Run(17f);
         Assert.Equal("8000", panel.GameRewardPool.text);
         Assert.Equal("00:00:11", panel.GameEndTime.text);
         EngineHost.Run(1f);

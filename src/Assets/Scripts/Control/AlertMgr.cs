@@ -18,6 +18,27 @@ public class AlertMgr : MonoBehaviour
     private List<AlertInfo> m_AlertList = new List<AlertInfo>();
 
     /// <summary>
+    /// 弹窗背后的遮罩，透明度为最上层弹窗的
+    /// </summary>
+    public UISprite m_AlertBack;
+
+    void Awake()
+    {
+        m_AlertBack = new GameObject("AlertBack").AddComponent<UISprite>();
+        m_AlertBack.transform.parent = transform;
+        ShowBack();
+    }
+
+    private void ShowBack()
+    {
+        m_AlertBack.gameObject.SetActive(m_AlertList.Count > 0);
+        if (m_AlertList.Count > 0)
+        {
+            m_AlertBack.alpha = m_AlertList[m_AlertList.Count - 1].m_BackAlpha;
+        }
+    }
+
+    /// <summary>
     /// 打开的弹窗数量
     /// </summary>
     public int V_AlertNum
@@ -35,6 +56,7 @@ public class AlertMgr : MonoBehaviour
         info.m_CallbackName = CallbackName;
         info.m_BackAlpha = IfShowBack ? 0.5f : 0f;
         m_AlertList.Add(info);
+        ShowBack();
         alert.GetComponent<AlertHandler>().F_ShowAlert(Parameter);
     }
 
@@ -61,6 +83,7 @@ public class AlertMgr : MonoBehaviour
         AlertInfo info = m_AlertList[m_AlertList.Count - 1];
         m_AlertList.RemoveAt(m_AlertList.Count - 1);
         Destroy(info.m_Alert);
+        ShowBack();
         if (info.m_CallbackObj != null && !string.IsNullOrEmpty(info.m_CallbackName))
         {
             info.m_CallbackObj.SendMessage(info.m_CallbackName, RetVal);
@@ -75,6 +98,7 @@ public class AlertMgr : MonoBehaviour
         if (m_AlertList.Count > 0)
         {
             m_AlertList[m_AlertList.Count - 1].m_BackAlpha = Alpha;
+            ShowBack();
         }
     }
 }

@@ -10,6 +10,13 @@ public class SoundMgr
 
     public AudioSource F_PlayNewAudioClip(AudioClip Clip, bool IfLoop = false)
     {
+        foreach (AudioSource played in m_SourceList)
+        {
+            if (played != null && !played.isPlaying)
+            {
+                Object.Destroy(played.gameObject);
+            }
+        }
         m_SourceList.RemoveAll(s => s == null || !s.isPlaying);
         if (Clip == null)
         {

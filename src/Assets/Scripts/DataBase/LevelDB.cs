@@ -102,7 +102,15 @@ public class LevelDB : DataBase, EventHandler
 
     private void FBFriendSort_CallBack(string xml)
     {
-        m_xmlDoc.LoadXml(xml);
+        try
+        {
+            m_xmlDoc.LoadXml(xml);
+        }
+        catch (XmlException)
+        {
+            m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.FriendListSortNotOk);
+            return;
+        }
         if (m_xmlDoc.SelectSingleNode("root") == null)
         {
             m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.FriendListSortNotOk);

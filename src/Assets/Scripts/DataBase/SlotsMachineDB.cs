@@ -67,8 +67,8 @@ public partial class SlotsMachineDB : DataBase
             string[] jpEachMissionData = jackPotData[index].Split('_');
             jpPerData.JackPotGo = int.Parse(jpEachMissionData[1]);
             jpPerData.JackPotAll = int.Parse(jpEachMissionData[2]);
-            jpPerData.JackPotValue = float.Parse(jpEachMissionData[3]);
-            m_JackPotMinBet = float.Parse(jpEachMissionData[4]);
+            jpPerData.JackPotValue = float.Parse(jpEachMissionData[3], System.Globalization.CultureInfo.InvariantCulture);
+            m_JackPotMinBet = float.Parse(jpEachMissionData[4], System.Globalization.CultureInfo.InvariantCulture);
             this.m_JackPotData.Add(int.Parse(jpEachMissionData[0]), jpPerData);
         }
     }
@@ -205,7 +205,7 @@ public partial class SlotsMachineDB : DataBase
             dragonPerData.DragonsIndex = int.Parse(eachDragonData[0]);
             dragonPerData.DragonsAll = int.Parse(eachDragonData[1]);
             dragonPerData.DragonsGo = int.Parse(eachDragonData[2]);
-            dragonPerData.DragonsBet = float.Parse(eachDragonData[3]);
+            dragonPerData.DragonsBet = float.Parse(eachDragonData[3], System.Globalization.CultureInfo.InvariantCulture);
             this.m_DragonsData.Add(int.Parse(eachDragonData[0]), dragonPerData);
         }
 
@@ -223,8 +223,8 @@ public partial class SlotsMachineDB : DataBase
             }
         }
 
-        this.m_DragonsShowBonus = float.Parse(BonusMissionData);
-        this.m_DragonsBonus = float.Parse(PlayBonusMissionData);
+        this.m_DragonsShowBonus = float.Parse(BonusMissionData, System.Globalization.CultureInfo.InvariantCulture);
+        this.m_DragonsBonus = float.Parse(PlayBonusMissionData, System.Globalization.CultureInfo.InvariantCulture);
     }
 
     /// <summary>

@@ -45,17 +45,14 @@ public class RaceRank_pre : ViewBase
                     m_RankList[i].gameObject.SetActive(false);
                 }
             }
-            else
-                if (m_NeedShowNum == m_RankList.Count)
-                {
-                    for (int i = 0; i < m_NeedShowNum; i++)
-                    {
-                        m_RankList[i].F_InitRankBox(i);
-                    }
 
-                    CheckCanDragItem();
-                }
+        for (int i = 0; i < m_NeedShowNum; i++)
+        {
+            m_RankList[i].gameObject.SetActive(true);
+            m_RankList[i].F_InitRankBox(i);
+        }
 
+        CheckCanDragItem();
     }
 
     void CreateBox(int index)

@@ -686,7 +686,7 @@ public class AllJackPot_pre : ViewBase,AlertHandler, EventHandler {
 				{
 					tempns = 1;
 				}
-				min_f += (long)tempns;
+				min_f = System.Math.Min(min_f + (long)tempns, minor_f);
 				
 				if(passtimeMinor > changeNumSpeed)
 				{
@@ -708,7 +708,7 @@ public class AllJackPot_pre : ViewBase,AlertHandler, EventHandler {
 				{
 					tempns = 1;
 				}
-				maj_f += (long)tempns;
+				maj_f = System.Math.Min(maj_f + (long)tempns, major_f);
 				
 				if(passtimeMajor > changeNumSpeed)
 				{
@@ -729,7 +729,7 @@ public class AllJackPot_pre : ViewBase,AlertHandler, EventHandler {
 				{
 					tempns = 1;
 				}
-				me_f += (long)tempns;
+				me_f = System.Math.Min(me_f + (long)tempns, mega_f);
 				
 				if(passtimeMega > changeNumSpeed)
 				{
@@ -751,7 +751,7 @@ public class AllJackPot_pre : ViewBase,AlertHandler, EventHandler {
 				{
 					tempns = 1;
 				}
-				me_f += (long)tempns;
+				me_f = System.Math.Min(me_f + (long)tempns, mega_f);
 				if(passtimeMega > changeNumSpeed)
 				{
 					me_f = mega_f;

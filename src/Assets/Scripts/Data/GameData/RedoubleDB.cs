@@ -331,7 +331,7 @@ public class RedoubleDB : DataBase
             m_miniGameInfo.CovertImgZoom = new List<float>();
             for (int i = 0; i < picksLab.Length; i++)
             {
-                m_miniGameInfo.CovertImgZoom.Add(float.Parse(picksLab[i]));
+                m_miniGameInfo.CovertImgZoom.Add(float.Parse(picksLab[i], System.Globalization.CultureInfo.InvariantCulture));
             }
             picksLab = bodyNode["gamePanel"].Attributes["ContentImgList"].Value.Split(',');
             m_miniGameInfo.ContentImgList = new List<string>(picksLab);
