@@ -152,7 +152,7 @@ public class MiniGameStart_pre : ViewBase, AlertHandler, EventHandler
     }
     private void StopDiamondStartEff()
     {
-        if (m_Audio != null)
+        if (m_Source != null)
         {
             if (m_ControlMgr.m_DBMgr.m_SettingDB.V_Effect != 0)
             {

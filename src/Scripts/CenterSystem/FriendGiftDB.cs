@@ -151,9 +151,12 @@ public class FriendGiftDB : DataBase
             m_ControlMgr.m_AlertMgr.F_SetAlertRetVal(EM_AlertRetVal.forgo);
             int ret = int.Parse(nodeList.Attributes["suc"].Value);
 									
-            ret = int.Parse(nodeList.Attributes["plg"].Value);
-            m_ControlMgr.m_DBMgr.m_LvDB.F_SetPlayerPoint(ret);
-			m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.CollectGiftInfoOk, null);
+            if (ret == 0)
+            {
+                ret = int.Parse(nodeList.Attributes["plg"].Value);
+                m_ControlMgr.m_DBMgr.m_LvDB.F_SetPlayerPoint(ret);
+                m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.CollectGiftInfoOk, null);
+            }
         }
         
     }

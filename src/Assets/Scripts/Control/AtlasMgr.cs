@@ -101,6 +101,7 @@ public class AtlasMgr
     {
         if (m_ResDic.ContainsKey(ResName))
         {
+            Object.Destroy(m_ResDic[ResName].m_Atlas.spriteMaterial);
             Object.Destroy(m_ResDic[ResName].m_Atlas.gameObject);
             m_ResDic.Remove(ResName);
         }

@@ -49,7 +49,8 @@ public class FaceBookHelper
             return;
         }
         lvDB.V_Friend.Clear();
-        foreach (JsonElement friend in JsonDocument.Parse(Result.Text).RootElement.GetProperty("data").EnumerateArray())
+        using JsonDocument doc = JsonDocument.Parse(Result.Text);
+        foreach (JsonElement friend in doc.RootElement.GetProperty("data").EnumerateArray())
         {
             string id = friend.GetProperty("id").GetString();
             lvDB.V_Friend[id] = new string[] { friend.GetProperty("name").GetString(), GetPictureURL(id, 64, 64) };

@@ -124,7 +124,7 @@ public class RacePlayer_pre : ViewBase
                 RankBack.enabled = true;
 
                 if (m_PlayerRankInfo.Multiply > 1 && ScoreNum.text
-                    != string.Format(m_ControlMgr.m_DBMgr.F_GetStrById(10023), thisLabScore.ToString("n0")))
+                    != string.Format(m_ControlMgr.m_DBMgr.F_GetStrById(10023), System.Math.Max(1, thisLabScore / (m_ControlMgr.m_PhoneHelper.IfBigNum ? 10000 : 100)).ToString("n0")))
                 {
                     Eff.SetActive(false);
                     Eff.SetActive(true);
@@ -224,7 +224,8 @@ public class RacePlayer_pre : ViewBase
                     HeadIcon.atlas = NorImgAtlas;
                     HeadIcon.spriteName = "NotFBHead";
 
-                    FB.API(FaceBookHelper.GetPictureURL(m_PlayerRankInfo.FBID, 128, 128), Facebook.HttpMethod.GET, Picture_Callback);
+                    string fbid = m_PlayerRankInfo.FBID;
+                    FB.API(FaceBookHelper.GetPictureURL(fbid, 128, 128), Facebook.HttpMethod.GET, result => { if (m_PlayerRankInfo.FBID == fbid) Picture_Callback(result); });
                 }
             }
             else
@@ -258,6 +259,10 @@ public class RacePlayer_pre : ViewBase
     //------
     void CreateEff()
     {
+        if (m_RaceEff != null)
+        {
+            Destroy(m_RaceEff.gameObject);
+        }
         m_RaceEff = (GameObject)Instantiate(RaceEff);
         m_RaceEff.name = "RaceEff";
 

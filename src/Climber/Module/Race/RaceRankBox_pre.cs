@@ -96,7 +96,7 @@ public class RaceRankBox_pre : ViewBase
         if (m_ControlMgr.m_PhoneHelper.IfBigNum)
         {
             thisLabScore = thisLabScore / 10000;
-            if (thisLabScore == 0)
+            if (thisLabScore == 0 && long.Parse(m_Rank.pts) > 0)
             {
                 thisLabScore = 1;
             }
@@ -104,7 +104,7 @@ public class RaceRankBox_pre : ViewBase
         else
         {
             thisLabScore = thisLabScore / 100;
-            if (thisLabScore == 0)
+            if (thisLabScore == 0 && long.Parse(m_Rank.pts) > 0)
             {
                 thisLabScore = 1;
             }
@@ -149,7 +149,8 @@ public class RaceRankBox_pre : ViewBase
                     HeadIcon.atlas = NorImgAtlas;
                     HeadIcon.spriteName = "RankNotPic";
 
-                    FB.API(FaceBookHelper.GetPictureURL(m_Rank.FBID, 128, 128), Facebook.HttpMethod.GET, Picture_Callback);
+                    string fbid = m_Rank.FBID;
+                    FB.API(FaceBookHelper.GetPictureURL(fbid, 128, 128), Facebook.HttpMethod.GET, result => { if (m_Rank.FBID == fbid) Picture_Callback(result); });
                 }
             }
             else

@@ -41,7 +41,6 @@ public class EndRankInfo_pre : ViewBase
         {
             TopNumIconOther.enabled = false;
             TopNumIcon.enabled = true;
-            TopNumIcon.MakePixelPerfect();
             RankNum.enabled = true;
             RankNum.text = m_Rank.rank;
             switch(_topFalg)
@@ -56,6 +55,7 @@ public class EndRankInfo_pre : ViewBase
                     TopNumIcon.spriteName = m_Top3Str;
                     break;
             }
+            TopNumIcon.MakePixelPerfect();
         }
 
         long ttpt = long.Parse(m_Rank.pts);

@@ -282,8 +282,8 @@ public class NoviceTipsGame_pre : ViewBase
         Background.transform.localPosition = new Vector3(Background.transform.localPosition.x,//
                                                 Background.transform.localPosition.y,//
                                                                          -60);
-        PropBackground.transform.localPosition = new Vector3(Background.transform.localPosition.x,//
-                                                Background.transform.localPosition.y,//
+        PropBackground.transform.localPosition = new Vector3(PropBackground.transform.localPosition.x,//
+                                                PropBackground.transform.localPosition.y,//
                                                                         60);
         HomeLab.SetActive(false);
         NoviceBG.SetActive(false);

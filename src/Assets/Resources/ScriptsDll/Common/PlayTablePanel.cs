@@ -38,6 +38,7 @@ public class PlayTablePanel_pre : ViewBase, EventHandler
             if (m_ScenceTouchStartDelayGo > m_ScenceTouchStartDelay)
             {
                 m_ScenceTouchStartDelayGo = 0;
+                m_IfScenceTouchStartDelay = false;
                 m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.ScenceTouchStart, null, null);
             }
         }
@@ -157,7 +158,7 @@ public class PlayTablePanel_pre : ViewBase, EventHandler
                         }
                     }
                     //延迟吃触屏事件
-                    m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.ScenceTouchStart, null, null);
+                    m_IfScenceTouchStartDelay = true;
                 }
                 break;
             case EM_GAMEEVENT.ScenceTouchStop:

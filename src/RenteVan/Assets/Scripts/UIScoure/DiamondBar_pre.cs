@@ -797,6 +797,7 @@ public class DiamondBar_pre : ViewBase ,EventHandler
         if (m_IfOnceMessage == true)
         {
             m_IfOnceMessage = false;
+            m_DiamondPointTurnTable = false;
             EndShowCollectValue();
             ChangeDiamondValue();
             ViewBase.m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.DiamondPointEnd, null, null);

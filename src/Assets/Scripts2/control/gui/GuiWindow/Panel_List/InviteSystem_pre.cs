@@ -242,7 +242,7 @@ public class InviteSystem_pre : ViewBase, AlertHandler, EventHandler
         {
             string[] tempKey = m_FBIDRealInviteList.ToArray();
 
-            string str = "发送到facebook的:" + tempKey;
+            string str = "发送到facebook的:" + string.Join(",", tempKey);
 
             Debug.LogError(str);
             m_ControlMgr.m_PhoneHelper.F_FBInvitFriend(tempKey);
