@@ -109,13 +109,13 @@ public class FriendGiftDB : DataBase
 	{
 		m_xmlDoc.LoadXml(xml);
 		Debug.LogError("getSendGift_CallBack:" + xml);
-		XmlNode nodeList = m_xmlDoc.SelectSingleNode("result");
+		XmlNode node = m_xmlDoc.SelectSingleNode("result");
 
-		if (nodeList != null)
+		if (node != null)
 		{
 			m_ControlMgr.m_AlertMgr.F_SetAlertRetVal(EM_AlertRetVal.forgo);
 
-			int ret = int.Parse(nodeList.Attributes["suc"].Value);
+			int ret = int.Parse(node.Attributes["suc"].Value);
 
 			if (ret==0)
             {
@@ -144,16 +144,16 @@ public class FriendGiftDB : DataBase
     private void Collect_CallBack(string xml)
     {
         m_xmlDoc.LoadXml(xml);
-        XmlNode nodeList = m_xmlDoc.SelectSingleNode("result");
+        XmlNode node = m_xmlDoc.SelectSingleNode("result");
 
-        if (nodeList != null)
+        if (node != null)
         {
             m_ControlMgr.m_AlertMgr.F_SetAlertRetVal(EM_AlertRetVal.forgo);
-            int ret = int.Parse(nodeList.Attributes["suc"].Value);
+            int ret = int.Parse(node.Attributes["suc"].Value);
 									
             if (ret == 0)
             {
-                ret = int.Parse(nodeList.Attributes["plg"].Value);
+                ret = int.Parse(node.Attributes["plg"].Value);
                 m_ControlMgr.m_DBMgr.m_LvDB.F_SetPlayerPoint(ret);
                 m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.CollectGiftInfoOk, null);
             }

@@ -111,9 +111,9 @@ public class RaceDB : DataBase
         return m_NearRankInfo.FindIndex(r => r.UserId == m_ControlMgr.m_DBMgr.m_LvDB.V_UserId);
     }
 
-    private static RankInfo GetRank(List<RankInfo> List, int Index)
+    private static RankInfo GetRank(List<RankInfo> Ranks, int Index)
     {
-        return Index >= 0 && Index < List.Count ? List[Index] : null;
+        return Index >= 0 && Index < Ranks.Count ? Ranks[Index] : null;
     }
 
     /// <summary>
@@ -149,9 +149,9 @@ public class RaceDB : DataBase
         m_ControlMgr.m_EventMgr.SendEvent(EM_GAMEEVENT.RaceInfoChange);
     }
 
-    private void ReadRanks(List<RankInfo> List, string Name)
+    private void ReadRanks(List<RankInfo> Ranks, string Name)
     {
-        List.Clear();
+        Ranks.Clear();
         foreach (XmlNode node in m_xmlDoc.SelectNodes("root/" + Name))
         {
             RankInfo info = new RankInfo();
@@ -164,7 +164,7 @@ public class RaceDB : DataBase
             info.FBID = node.Attributes["fbid"].Value;
             info.VipLv = int.Parse(node.Attributes["vip"].Value);
             info.Multiply = int.Parse(node.Attributes["mul"].Value);
-            List.Add(info);
+            Ranks.Add(info);
         }
     }
 }

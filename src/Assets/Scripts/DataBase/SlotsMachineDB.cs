@@ -20,8 +20,7 @@ public partial class SlotsMachineDB : DataBase
     /// <param name="IconId"></param>
     private void HandleSpecialInfo(int IconId)
     {
-        EM_SoltsIconInfo e_id = (EM_SoltsIconInfo)IconId;
-        switch (e_id)
+        switch ((EM_SoltsIconInfo)IconId)
         {
             case EM_SoltsIconInfo.icon_bonus:
                 {
@@ -169,7 +168,7 @@ public partial class SlotsMachineDB : DataBase
     /// <summary>
     /// 标记JackPot玩法出现
     /// </summary>
-    public bool V_JackPotValue
+    public bool V_IsJackPot
     {
         get { return this.m_IsJackPot; }
         set { this.m_IsJackPot = value; }
@@ -191,13 +190,13 @@ public partial class SlotsMachineDB : DataBase
         this.m_DragonsBonus = 0;
         this.m_DragonsShowBonus = 0; 
 
-        string[] ChoiseMissionData = DragonsMission.Split('|');
-        string EchoiseMissionData = ChoiseMissionData[0];//配置数据
-        string posmissionData = ChoiseMissionData[1];//直接出现奖励的位置
-        string BonusMissionData = ChoiseMissionData[2];//直接出现的显示奖励
-        string PlayBonusMissionData = ChoiseMissionData[3];//Dragons玩法的奖励
+        string[] MissionParts = DragonsMission.Split('|');
+        string ConfigMissionData = MissionParts[0];//配置数据
+        string posmissionData = MissionParts[1];//直接出现奖励的位置
+        string BonusMissionData = MissionParts[2];//直接出现的显示奖励
+        string PlayBonusMissionData = MissionParts[3];//Dragons玩法的奖励
 
-        string[] DragonData = EchoiseMissionData.Split(',');
+        string[] DragonData = ConfigMissionData.Split(',');
         for (int index = 0; index < DragonData.Length; index++)
         {
             DragonsData dragonPerData = new DragonsData();
@@ -1100,11 +1099,10 @@ public partial class SlotsMachineDB : DataBase
     //官方图片的资源
     private void ReadPlayTableConfig()
     {
-        string misName = m_NowMission.name;
-        string jackPotMission = m_ControlMgr.m_ResHelper.F_GetStringInResPack(misName, "PlayTable");
-        if (jackPotMission != null)
+        string playTableXml = m_ControlMgr.m_ResHelper.F_GetStringInResPack(m_NowMission.name, "PlayTable");
+        if (playTableXml != null)
         {
-            this.m_xmlDoc.LoadXml(jackPotMission);
+            this.m_xmlDoc.LoadXml(playTableXml);
             XmlNodeList xnl = this.m_xmlDoc.SelectNodes("root/PlayTable");
             if (xnl != null && xnl.Count > 0)
             {

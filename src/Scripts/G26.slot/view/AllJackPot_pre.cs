@@ -681,12 +681,12 @@ public class AllJackPot_pre : ViewBase,AlertHandler, EventHandler {
 			{
 				passtimeMinor += Time.deltaTime;
 				
-				double tempns = Time.deltaTime * speedMinor;
-				if(tempns < 1 && tempns > 0)
+				double step = Time.deltaTime * speedMinor;
+				if(step < 1 && step > 0)
 				{
-					tempns = 1;
+					step = 1;
 				}
-				min_f = System.Math.Min(min_f + (long)tempns, minor_f);
+				min_f = System.Math.Min(min_f + (long)step, minor_f);
 				
 				if(passtimeMinor > changeNumSpeed)
 				{
@@ -703,12 +703,12 @@ public class AllJackPot_pre : ViewBase,AlertHandler, EventHandler {
 			{
 				passtimeMajor += Time.deltaTime;
 				
-				double tempns = Time.deltaTime * speedMajor;
-				if(tempns < 1 && tempns > 0)
+				double step = Time.deltaTime * speedMajor;
+				if(step < 1 && step > 0)
 				{
-					tempns = 1;
+					step = 1;
 				}
-				maj_f = System.Math.Min(maj_f + (long)tempns, major_f);
+				maj_f = System.Math.Min(maj_f + (long)step, major_f);
 				
 				if(passtimeMajor > changeNumSpeed)
 				{
@@ -724,12 +724,12 @@ public class AllJackPot_pre : ViewBase,AlertHandler, EventHandler {
 			{
 				passtimeMega += Time.deltaTime;
 				
-				double tempns = Time.deltaTime * speedMega;
-				if(tempns < 1 && tempns > 0)
+				double step = Time.deltaTime * speedMega;
+				if(step < 1 && step > 0)
 				{
-					tempns = 1;
+					step = 1;
 				}
-				me_f = System.Math.Min(me_f + (long)tempns, mega_f);
+				me_f = System.Math.Min(me_f + (long)step, mega_f);
 				
 				if(passtimeMega > changeNumSpeed)
 				{
@@ -746,12 +746,12 @@ public class AllJackPot_pre : ViewBase,AlertHandler, EventHandler {
 			if(isChangeMega)
 			{
 				passtimeMega += Time.deltaTime;
-				double tempns = Time.deltaTime * speedMega;
-				if(tempns < 1 && tempns > 0)
+				double step = Time.deltaTime * speedMega;
+				if(step < 1 && step > 0)
 				{
-					tempns = 1;
+					step = 1;
 				}
-				me_f = System.Math.Min(me_f + (long)tempns, mega_f);
+				me_f = System.Math.Min(me_f + (long)step, mega_f);
 				if(passtimeMega > changeNumSpeed)
 				{
 					me_f = mega_f;

@@ -7,7 +7,7 @@ public class BgTitle_pre : ViewBase {
 
 	private string m_BgTitle;
 	private string[] m_BgTitleList;
-	private List<GameObject>m_BGTitleList = new List<GameObject>();
+	private List<GameObject>m_TitleObjList = new List<GameObject>();
 	private bool m_StartMove;
 	private int index;
 
@@ -34,11 +34,11 @@ public class BgTitle_pre : ViewBase {
    
     //改变标题
     private void ChangeTitleList() {
-        if (m_BGTitleList.Count >= (index + 1) && m_BGTitleList.Count > 1) {
-			for(int i = 0; i< m_BGTitleList.Count; ++i){
-				m_BGTitleList[i].SetActive(false);
+        if (m_TitleObjList.Count >= (index + 1) && m_TitleObjList.Count > 1) {
+			for(int i = 0; i< m_TitleObjList.Count; ++i){
+				m_TitleObjList[i].SetActive(false);
 			}
-			m_BGTitleList[index].SetActive(true);
+			m_TitleObjList[index].SetActive(true);
 		}
 	}
 
@@ -65,7 +65,7 @@ public class BgTitle_pre : ViewBase {
             texture = m_ControlMgr.m_ResHelper.F_GetTextureInResPack(PackName, DBimgName);
             m_ControlMgr.m_AtlasMgr.F_ChangeImageAtlasFromResPack(sprite, DBimgName, texture, "AllPngWH", string.Empty);
             sprite.MakePixelPerfect();
-            this.m_BGTitleList.Add(obj);
+            this.m_TitleObjList.Add(obj);
         }
        
 		m_StartMove = true;

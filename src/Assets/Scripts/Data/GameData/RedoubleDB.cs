@@ -46,8 +46,8 @@ public class RedoubleDB : DataBase
         public string LightLeft = string.Empty;
         public string LightRight = string.Empty;
         //info panel
-        public Vector2 scorPos;
-        public Vector2 scor;
+        public Vector2 InfoPos;
+        public Vector2 ScorePos;
         public Color LabColor;
         public Vector2 LabSize;
         //dead panel
@@ -89,7 +89,7 @@ public class RedoubleDB : DataBase
     private bool m_isPlayEnd = false;
 
     //游戏场景名字
-    private string m_ScenceName = string.Empty;
+    private string m_MissionName = string.Empty;
     private bool m_IsPlayMiniGame = false;
 
     //当前游戏配置的dic
@@ -135,7 +135,7 @@ public class RedoubleDB : DataBase
     /// </summary>
     public void F_InitMiniGame()
     {
-        m_ScenceName = m_ControlMgr.m_DBMgr.m_slotsDB.V_NowMission.name;
+        m_MissionName = m_ControlMgr.m_DBMgr.m_slotsDB.V_NowMission.name;
         m_IsPlayMiniGame = true;
         GetMiniGameXml();
     }
@@ -178,14 +178,12 @@ public class RedoubleDB : DataBase
                 EM_MiniGameType type = m_ControlMgr.m_DBMgr.m_slotsDB.V_NowMission.GameType;
                 if (type == EM_MiniGameType.Selectlimit || type == EM_MiniGameType.SelectSame)
                 {
-                    string[] lisitString = node.Attributes["num"].Value.Split(',');
-                    m_PointSort = new List<string>(lisitString);
+                    m_PointSort = new List<string>(node.Attributes["num"].Value.Split(','));
                     m_SelectMax = int.Parse(node.Attributes["endFlag"].Value);
                 }
                 else if (type == EM_MiniGameType.SelectMutli)
                 {
-                    string[] mutilString = node.Attributes["num"].Value.Split(',');
-                    m_PointSort = new List<string>(mutilString);
+                    m_PointSort = new List<string>(node.Attributes["num"].Value.Split(','));
                     m_SelectMax = int.Parse(node.Attributes["endFlag"].Value);
                     V_LeftPicks = (m_SelectMax + 1).ToString("n0");
                     V_LeftMutil = "x1";
@@ -218,7 +216,7 @@ public class RedoubleDB : DataBase
 
     private void GetMiniGameXml()
     {
-        string miniGameStr = m_ControlMgr.m_ResHelper.F_GetStringInResPack(m_ScenceName, "GameSet");
+        string miniGameStr = m_ControlMgr.m_ResHelper.F_GetStringInResPack(m_MissionName, "GameSet");
         m_xmlDoc.LoadXml(miniGameStr);
         m_NewGameData = null;
         XmlNode bodyNode = m_xmlDoc.SelectSingleNode("root");
@@ -391,9 +389,9 @@ public class RedoubleDB : DataBase
 #endregion
 #region info panel
             pos = bodyNode["infoPanel"].Attributes["pos"].Value.Split(',');
-            m_miniGameInfo.scorPos = new Vector2(int.Parse(pos[0]), int.Parse(pos[1]));
+            m_miniGameInfo.InfoPos = new Vector2(int.Parse(pos[0]), int.Parse(pos[1]));
             pos = bodyNode["infoPanel"].Attributes["scorePos"].Value.Split(',');
-            m_miniGameInfo.scor = new Vector2(int.Parse(pos[0]), int.Parse(pos[1]));
+            m_miniGameInfo.ScorePos = new Vector2(int.Parse(pos[0]), int.Parse(pos[1]));
             pos = bodyNode["infoPanel"].Attributes["Color"].Value.Split(',');
             m_miniGameInfo.LabColor = new Color(float.Parse(pos[0]) / 255, float.Parse(pos[1]) / 255, float.Parse(pos[2]) / 255);
             pos = bodyNode["infoPanel"].Attributes["Size"].Value.Split(',');
