@@ -68,10 +68,9 @@ public class UnicornMagicTurntable_pre : ViewBase, EventHandler {
     }
 
     Texture2D InitWildAnimRes(string resName) {
-        string resName2 = m_ControlMgr.m_DBMgr.m_slotsDB.V_NowMission.name;
-        Texture2D texture =m_ControlMgr.m_ResHelper.F_GetTextureInResPack(resName2, resName);
+        string missionName = m_ControlMgr.m_DBMgr.m_slotsDB.V_NowMission.name;
+        return m_ControlMgr.m_ResHelper.F_GetTextureInResPack(missionName, resName);
 
-        return texture;
     }
 
     void SetFreeSpinAudio() {
@@ -247,11 +246,11 @@ public class UnicornMagicTurntable_pre : ViewBase, EventHandler {
         slotsAndRewardMgr.minify = "min";
         TurntableKuang.SetActive(true);
         if (TurntableAnimator == null) {
-            GameObject tmanAni = Instantiate(TurntableObj) as GameObject;
-            tmanAni.transform.SetParent(TurntableFather);
-            tmanAni.transform.localPosition = new Vector3(120, 0, 0);
-            tmanAni.transform.localScale = Vector3.one;
-            TurntableAnimator = tmanAni.GetComponent<Animator>();
+            GameObject turntable = Instantiate(TurntableObj) as GameObject;
+            turntable.transform.SetParent(TurntableFather);
+            turntable.transform.localPosition = new Vector3(120, 0, 0);
+            turntable.transform.localScale = Vector3.one;
+            TurntableAnimator = turntable.GetComponent<Animator>();
         }
     }
 

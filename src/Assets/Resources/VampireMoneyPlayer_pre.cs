@@ -65,7 +65,7 @@ public class VampireMoneyPlayer_pre : ViewBase, EventHandler {
         else if (EventId == EM_GAMEEVENT.StartSpin) {
             CloseAllLine();
         }
-        else if (EventId == EM_GAMEEVENT.slotsResultOk || EventId == 0) {
+        else if (EventId == EM_GAMEEVENT.slotsResultOk || EventId == EM_GAMEEVENT.slotsInfoChange) {
             MinorBonus = m_myMission.OnceMinor + m_myMission.OnceMinorBase * m_ControlMgr.m_DBMgr.m_slotsDB.V_PlayCost;
             MajorBonus = m_myMission.OnceMajor + m_myMission.OnceMajorBase * m_ControlMgr.m_DBMgr.m_slotsDB.V_PlayCost;
             GrandBonus = m_myMission.OnceGrand + m_myMission.OnceGrandBase * m_ControlMgr.m_DBMgr.m_slotsDB.V_PlayCost;

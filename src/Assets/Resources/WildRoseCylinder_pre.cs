@@ -15,8 +15,8 @@ public class WildRoseCylinder_pre : ViewBase {
     UIAtlas InitWildAnimRes(string resName,UIAtlas modelAtlas) {
         UIAtlas tAtlas = m_ControlMgr.m_AtlasMgr.F_IsResInResDic(resName);
         if (tAtlas == null) {
-            string resName2 = m_ControlMgr.m_DBMgr.m_slotsDB.V_NowMission.name;
-            Texture2D tTexture = m_ControlMgr.m_ResHelper.F_GetTextureInResPack(resName2, resName);
+            string missionName = m_ControlMgr.m_DBMgr.m_slotsDB.V_NowMission.name;
+            Texture2D tTexture = m_ControlMgr.m_ResHelper.F_GetTextureInResPack(missionName, resName);
             if (tTexture != null) {
                 tAtlas = m_ControlMgr.m_AtlasMgr.F_ChangeAnimFromTexture2d(tTexture, resName, modelAtlas, string.Empty);
             }

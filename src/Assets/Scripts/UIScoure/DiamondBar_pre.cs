@@ -139,7 +139,6 @@ public class DiamondBar_pre : ViewBase ,EventHandler
                     ++m_DiamondPointNumsGo;
 
                     DiaPointScr.Clear();
-                    int diauindex = 0;
                     Vector3 TempPos = new Vector3();
                     if (m_DiamondPointTurnTable == true)
                     {
@@ -151,8 +150,7 @@ public class DiamondBar_pre : ViewBase ,EventHandler
                     {
                         foreach (int i in m_ControlMgr.m_DBMgr.m_slotsDB.V_DiamondList)
                         {
-                            diauindex = i;
-                            TempPos = m_ControlMgr.m_DBMgr.m_RewardConfig.F_GetPosByIconIndex(diauindex);
+                            TempPos = m_ControlMgr.m_DBMgr.m_RewardConfig.F_GetPosByIconIndex(i);
                             CreateDiamondPoint(TempPos);
                         }
                     }
@@ -520,9 +518,9 @@ public class DiamondBar_pre : ViewBase ,EventHandler
     private void ShowCollectValue()
     {
         float SelBet = m_ControlMgr.m_DBMgr.m_slotsDB.V_SelMult;
-        int CollectValue1 = m_myMission.IconBet[SelBet];
+        int iconBet = m_myMission.IconBet[SelBet];
         int CountValue = m_ControlMgr.m_DBMgr.m_slotsDB.V_DiamondList.Count;
-        CountValue = CollectValue1 * CountValue;
+        CountValue = iconBet * CountValue;
         CollectValue.text = CountValue.ToString();
         CollectValue.gameObject.SetActive(true);
     }
@@ -658,12 +656,10 @@ public class DiamondBar_pre : ViewBase ,EventHandler
         }
 
         WalletPoitnScr.Clear();
-        int diauindex = 0;
         Vector3 TempPos = new Vector3();
         foreach (int i in m_ControlMgr.m_DBMgr.m_slotsDB.V_DiamondList)
         {
-            diauindex = i;
-            TempPos = m_ControlMgr.m_DBMgr.m_RewardConfig.F_GetPosByIconIndex(diauindex);
+            TempPos = m_ControlMgr.m_DBMgr.m_RewardConfig.F_GetPosByIconIndex(i);
             CreateWalletPoint(TempPos);
         }
     }
@@ -715,12 +711,10 @@ public class DiamondBar_pre : ViewBase ,EventHandler
         }
 
         Icon_16Scr.Clear();
-        int diauindex = 0;
         Vector3 TempPos = new Vector3();
         foreach (int i in m_ControlMgr.m_DBMgr.m_slotsDB.V_DiamondList)
         {
-            diauindex = i;
-            TempPos = m_ControlMgr.m_DBMgr.m_RewardConfig.F_GetPosByIconIndex(diauindex);
+            TempPos = m_ControlMgr.m_DBMgr.m_RewardConfig.F_GetPosByIconIndex(i);
             CreateIcon_16Point(TempPos);
         }
     }
@@ -771,9 +765,7 @@ public class DiamondBar_pre : ViewBase ,EventHandler
     //Delay show the anim
     private void InitDelayAnim()
     {
-        Vector3 Pos = new Vector3();
-        Pos = Bonus.transform.position;
-        CreateDelayAnim(Pos);
+        CreateDelayAnim(Bonus.transform.position);
     }
 
     private void CreateDelayAnim(Vector3 Pos)

@@ -129,7 +129,7 @@ public class NoviceTipsGame_pre : ViewBase
                            "9_ClickSpin",
                            "TutorialStep",
                            "Tutorial",
-                           long.Parse("1"));
+                           1);
             m_ControlMgr.m_PhoneHelper.GetEventTrack("9_ClickSpinCoins",
                         "TutorialCoins",
                         "Tutorial",
@@ -234,7 +234,7 @@ public class NoviceTipsGame_pre : ViewBase
                                    "10_SpinResult",
                                    "TutorialStep",
                                    "Tutorial",
-                                   long.Parse("1"));
+                                   1);
                     m_ControlMgr.m_PhoneHelper.GetEventTrack("10_SpinResultCoins",
                                 "TutorialCoins",
                                 "Tutorial",
@@ -298,7 +298,7 @@ public class NoviceTipsGame_pre : ViewBase
                         "11_AfterTutorial",
                         "TutorialStep",
                         "Tutorial",
-                        long.Parse("1"));
+                        1);
             m_ControlMgr.m_PhoneHelper.GetEventTrack("11_AfterTutorialCoins",
                         "TutorialCoins",
                         "Tutorial",

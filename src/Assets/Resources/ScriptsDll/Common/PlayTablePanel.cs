@@ -227,10 +227,9 @@ public class PlayTablePanel_pre : ViewBase, EventHandler
     }
     private void InitPlayTable(int index)
     {
-        GameObject m_Obj = null;
-        m_Obj = Instantiate(PlayTablePre) as GameObject;
+        GameObject obj = Instantiate(PlayTablePre) as GameObject;
 
-        PlayTableSon_pre tempInfo = m_Obj.GetComponent<PlayTableSon_pre>();
+        PlayTableSon_pre tempInfo = obj.GetComponent<PlayTableSon_pre>();
         if (tempInfo != null)
         {
             if (m_PlayTableName.Length == 1)
@@ -263,13 +262,13 @@ public class PlayTablePanel_pre : ViewBase, EventHandler
         {
             Debug.LogError("PlayTable序号为：" + index);
         }
-        m_Obj.name = "MissionGroup_" + index;
-        m_Obj.transform.parent = ChildRoot;
-        m_Obj.transform.localPosition = new Vector3(//
+        obj.name = "MissionGroup_" + index;
+        obj.transform.parent = ChildRoot;
+        obj.transform.localPosition = new Vector3(//
                                                     m_infoWidth * index,//
                                                     0,//
                                                    -1);
-        m_Obj.transform.localScale = new Vector3(1, 1, 1);
+        obj.transform.localScale = new Vector3(1, 1, 1);
     }
     //重排置顶元素
     private void ShowLastGroup()

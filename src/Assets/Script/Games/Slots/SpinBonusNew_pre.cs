@@ -150,7 +150,7 @@ public class SpinBonusNew_pre : ViewBase, AlertHandler
     {
         for (int i = 0; i < m_CanSelectSpinBonus.Count; i++)
         {
-            BoxCollider nowCollider = m_CanSelectSpinBonus[i].gameObject.GetComponent<BoxCollider>() as BoxCollider;
+            BoxCollider nowCollider = m_CanSelectSpinBonus[i].gameObject.GetComponent<BoxCollider>();
             nowCollider.enabled = true;
         }
     }
@@ -272,7 +272,7 @@ public class SpinBonusNew_pre : ViewBase, AlertHandler
     void initSoundEff()
     {
         string MissionName = m_ControlMgr.m_DBMgr.m_slotsDB.V_NowMission.name;
-        if ((m_ControlMgr.m_ResHelper.F_GetAudioClipInResPack(MissionName, m_ControlMgr.m_DBMgr.m_slotsDB.V_SpinBonus2)))
+        if (m_ControlMgr.m_ResHelper.F_GetAudioClipInResPack(MissionName, m_ControlMgr.m_DBMgr.m_slotsDB.V_SpinBonus2))
         {
             m_Audio = m_ControlMgr.m_ResHelper.F_GetAudioClipInResPack(MissionName, m_ControlMgr.m_DBMgr.m_slotsDB.V_SpinBonus2);
         }
@@ -312,9 +312,7 @@ public class SpinBonusNew_pre : ViewBase, AlertHandler
     {
         string[] SpecAnimInfo = m_ControlMgr.m_DBMgr.m_slotsDB.V_SpinBonusAnim.Split(',');
         SpecAnimImg.transform.localPosition = new Vector3(float.Parse(SpecAnimInfo[0]), float.Parse(SpecAnimInfo[1]), float.Parse(SpecAnimInfo[2]));
-        string fileName;
-
-        fileName = "SpinBonusAnim";
+        string fileName = "SpinBonusAnim";
         SpecAnimImg.atlas = InitWildAnimRes(fileName, m_speedUpAtlas);
         SpecAnimImg.spriteName = "01";
         SpecAnimImg.MakePixelPerfect();
@@ -340,12 +338,12 @@ public class SpinBonusNew_pre : ViewBase, AlertHandler
         if (newAtlas == null)
         {
             string MissionName = m_ControlMgr.m_DBMgr.m_slotsDB.V_NowMission.name;
-            Texture2D testTexture1 = m_ControlMgr.m_ResHelper.F_GetTextureInResPack(MissionName, resName);
-            if (testTexture1 == null)
+            Texture2D texture = m_ControlMgr.m_ResHelper.F_GetTextureInResPack(MissionName, resName);
+            if (texture == null)
             {
                 return null;
             }
-            newAtlas = m_ControlMgr.m_AtlasMgr.F_ChangeAnimFromTexture2d(testTexture1, resName, modelAtlas, "SpinBonue");
+            newAtlas = m_ControlMgr.m_AtlasMgr.F_ChangeAnimFromTexture2d(texture, resName, modelAtlas, "SpinBonue");
         }
         return newAtlas;
     }

@@ -115,7 +115,7 @@ public class SpinBonus_pre : ViewBase, AlertHandler
             {
                 m_CanSelectSpinBonus[i].F_Disappare();
 
-                BoxCollider nowCollider = m_CanSelectSpinBonus[i].gameObject.GetComponent<BoxCollider>() as BoxCollider;
+                BoxCollider nowCollider = m_CanSelectSpinBonus[i].gameObject.GetComponent<BoxCollider>();
                 nowCollider.enabled = false;
             }
             //显示单倍的
@@ -211,7 +211,7 @@ public class SpinBonus_pre : ViewBase, AlertHandler
     void initSoundEff()
     {
         string MissionName = m_ControlMgr.m_DBMgr.m_slotsDB.V_NowMission.name;
-        if ((m_ControlMgr.m_ResHelper.F_GetAudioClipInResPack(MissionName, m_ControlMgr.m_DBMgr.m_slotsDB.V_SpinBonus2)))
+        if (m_ControlMgr.m_ResHelper.F_GetAudioClipInResPack(MissionName, m_ControlMgr.m_DBMgr.m_slotsDB.V_SpinBonus2))
         {
             m_Audio = m_ControlMgr.m_ResHelper.F_GetAudioClipInResPack(MissionName, m_ControlMgr.m_DBMgr.m_slotsDB.V_SpinBonus2);
         }
