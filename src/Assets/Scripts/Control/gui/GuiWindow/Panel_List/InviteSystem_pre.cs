@@ -70,7 +70,7 @@ public class InviteSystem_pre : ViewBase, AlertHandler, EventHandler
         safeUseDB();
 
         FBNum1.text = int.Parse(m_ControlMgr.m_DBMgr.m_LvDB.V_fbShowBonus).ToString("n0");
-        FBNum2.text = int.Parse(m_ControlMgr.m_DBMgr.m_LvDB.V_fbShowBonus).ToString("n0"); ;
+        FBNum2.text = int.Parse(m_ControlMgr.m_DBMgr.m_LvDB.V_fbShowBonus).ToString("n0");
         if (m_ControlMgr.m_DBMgr.m_LvDB.V_IsFbLogin || ifTest)//判断是否已经登录过
         {
             RegisterEventHandle(EM_GAMEEVENT.GetFBFriendOK, this);

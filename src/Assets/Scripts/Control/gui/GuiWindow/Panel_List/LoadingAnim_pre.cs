@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class LoadingAnim_pre : ViewBase,AlertHandler
 {
-    private float m_NowRondY;//表示旋转的幅度
+    private float m_NowRotateZ;//表示旋转的幅度
     /// <summary>
     /// 代表着loading的速度
     /// </summary>
@@ -10,8 +10,8 @@ public class LoadingAnim_pre : ViewBase,AlertHandler
    
     void Update()
     {
-        m_NowRondY += m_PlaySpeed * Time.deltaTime;
-        transform.localEulerAngles =new Vector3(0,0,m_NowRondY);
+        m_NowRotateZ += m_PlaySpeed * Time.deltaTime;
+        transform.localEulerAngles =new Vector3(0,0,m_NowRotateZ);
     }
     #region 实现接口
     public void F_ShowAlert(string Parameter)

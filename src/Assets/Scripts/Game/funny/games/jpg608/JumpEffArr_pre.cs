@@ -19,9 +19,8 @@ public class JumpEffArr_pre : ViewBase, EventHandler
     private Vector3 NextPos;
     private int NextChange;
     private GameObject Eff;
-    private int loacalPos;
+    private int IndexPos;
     private int WildNum;
-    private float rotateSpeed = 123.456f;
     private float moveTime = 0.5f;
     private int NowIconNum;
     private AudioClip m_JumpEffAudio;
@@ -81,8 +80,8 @@ public class JumpEffArr_pre : ViewBase, EventHandler
     }
     public void SetPos(int indexPos)
     {
-        loacalPos = indexPos;
-        this.transform.localPosition = m_ControlMgr.m_DBMgr.m_RewardConfig.F_GetPosByIconIndex(loacalPos);
+        IndexPos = indexPos;
+        this.transform.localPosition = m_ControlMgr.m_DBMgr.m_RewardConfig.F_GetPosByIconIndex(IndexPos);
         RefurbishPos();
     }
     private void RefurbishPos()
@@ -241,7 +240,7 @@ public class JumpEffArr_pre : ViewBase, EventHandler
     }
     private void MoveEnd()
     {
-        m_ControlMgr.m_DBMgr.m_slotsDB.JumpWildIconPos.Remove(loacalPos);
+        m_ControlMgr.m_DBMgr.m_slotsDB.JumpWildIconPos.Remove(IndexPos);
         transform.parent.gameObject.GetComponent<JumpWild_pre>().CheckMoveEnd();
     }
     private void CleanIcon()
