@@ -36,11 +36,11 @@ public class MedusaRespinGameBonus_pre : ViewBase ,AlertHandler,EventHandler
     private SlotsRewardMgr slotsRewardMgr;
 
     //对应1的Icon个数
-    private int wimNum1;
-    private int wimNum2;
-    private int wimNum3;
-    private int wimNum4;
-    private string winNum = "0";
+    private int iconNum1;
+    private int iconNum2;
+    private int iconNum3;
+    private int iconNum4;
+    private string winIcon = "0";
 
     //当前点中的个数
     private int ClickNum = -1;
@@ -121,12 +121,12 @@ public class MedusaRespinGameBonus_pre : ViewBase ,AlertHandler,EventHandler
         LockButton = true;
         for (int i = 0; i < MiniGameButton.Length; i++)
         {
-            if (MiniGameIcon[i].GetComponent<UISprite>().spriteName == winNum)
+            if (MiniGameIcon[i].GetComponent<UISprite>().spriteName == winIcon)
             {
-                GameObject Tween = Instantiate(MiniGameWinEff) as GameObject;
-                Tween.transform.SetParent(MiniGameIcon[i].transform);
-                Tween.transform.localPosition = Vector3.zero;
-                Tween.transform.localScale = new Vector3(0.006451613f, 0.006451613f, 1);
+                GameObject winEff = Instantiate(MiniGameWinEff) as GameObject;
+                winEff.transform.SetParent(MiniGameIcon[i].transform);
+                winEff.transform.localPosition = Vector3.zero;
+                winEff.transform.localScale = new Vector3(0.006451613f, 0.006451613f, 1);
             }
         }
 
@@ -293,46 +293,46 @@ public class MedusaRespinGameBonus_pre : ViewBase ,AlertHandler,EventHandler
         switch (m_myMission.MedusaGameClick[ClickNum])
         { 
             case "1":
-                dianEff[wimNum1].SetActive(true);
-                wimNum1++;
-                if (wimNum1 == 3)
+                dianEff[iconNum1].SetActive(true);
+                iconNum1++;
+                if (iconNum1 == 3)
                 {
                     MiniGameWinBigEff[0].SetActive(true);
                     
-                    winNum = "1";
+                    winIcon = "1";
                     BeforeMiniGameBonus();
                 }
                 break;
             case "2":
-                dianEff[wimNum2 + 3].SetActive(true);
-                wimNum2++;
-                if (wimNum2 == 3)
+                dianEff[iconNum2 + 3].SetActive(true);
+                iconNum2++;
+                if (iconNum2 == 3)
                 {
                     MiniGameWinBigEff[1].SetActive(true);
                     
-                    winNum = "2";
+                    winIcon = "2";
                     BeforeMiniGameBonus();
                 }
                 break;
             case "3":
-                dianEff[wimNum3 + 6].SetActive(true);
-                wimNum3++;
-                if (wimNum3 == 3)
+                dianEff[iconNum3 + 6].SetActive(true);
+                iconNum3++;
+                if (iconNum3 == 3)
                 {
                     MiniGameWinBigEff[2].SetActive(true);
                     
-                    winNum = "3";
+                    winIcon = "3";
                     BeforeMiniGameBonus();
                 }
                 break;
             case "4":
-                dianEff[wimNum4 + 9].SetActive(true);
-                wimNum4++;
-                if (wimNum4 == 3)
+                dianEff[iconNum4 + 9].SetActive(true);
+                iconNum4++;
+                if (iconNum4 == 3)
                 {
                     MiniGameWinBigEff[3].SetActive(true);
                     
-                    winNum = "4";
+                    winIcon = "4";
                     BeforeMiniGameBonus();
                 }
                 break;

@@ -36,14 +36,14 @@ public class CollectMissionInfo_pre : ViewBase
         m_index = index;
         CollectBonus.text = m_ControlMgr.m_DBMgr.m_LvDB.V_CollectMission[index].m_ExtraBonus.ToString("n0");
 
-        int _StarPos = index * m_CollectCount;
+        int _StartPos = index * m_CollectCount;
 
-        if (!m_ControlMgr.m_DBMgr.m_LvDB.V_CollectMission[index].m_IfCollect && m_ControlMgr.m_DBMgr.m_LvDB.V_CollectMissionBonus.Count >= _StarPos + m_CollectCount)
+        if (!m_ControlMgr.m_DBMgr.m_LvDB.V_CollectMission[index].m_IfCollect && m_ControlMgr.m_DBMgr.m_LvDB.V_CollectMissionBonus.Count >= _StartPos + m_CollectCount)
         {
             CollectSprite.spriteName = CollectYes;
             CollectBox.enabled = true;
         }
-        else if (m_ControlMgr.m_DBMgr.m_LvDB.V_CollectMissionBonus.Count >= _StarPos + m_CollectCount)
+        else if (m_ControlMgr.m_DBMgr.m_LvDB.V_CollectMissionBonus.Count >= _StartPos + m_CollectCount)
         {
             CollectSprite.spriteName = Collected;
             CollectBox.enabled = false;
@@ -54,23 +54,23 @@ public class CollectMissionInfo_pre : ViewBase
             CollectBox.enabled = false;
         }
 
-        if (m_ControlMgr.m_DBMgr.m_LvDB.V_CollectMissionBonus.Count > _StarPos && m_ControlMgr.m_DBMgr.m_LvDB.V_CollectMissionBonus.Count <= _StarPos + m_CollectCount)
+        if (m_ControlMgr.m_DBMgr.m_LvDB.V_CollectMissionBonus.Count > _StartPos && m_ControlMgr.m_DBMgr.m_LvDB.V_CollectMissionBonus.Count <= _StartPos + m_CollectCount)
         {
-            for (int i = 0; i < m_ControlMgr.m_DBMgr.m_LvDB.V_CollectMissionBonus.Count - _StarPos; i++)
+            for (int i = 0; i < m_ControlMgr.m_DBMgr.m_LvDB.V_CollectMissionBonus.Count - _StartPos; i++)
             {
-                CollectListLab[i].text = m_ControlMgr.m_DBMgr.m_LvDB.V_CollectMissionBonus[i + _StarPos].m_SpriteBonus.ToString("n0");
-                CollectListSprite[i].spriteName = m_ControlMgr.m_DBMgr.m_LvDB.V_CollectMissionBonus[i + _StarPos].m_SpriteName;
+                CollectListLab[i].text = m_ControlMgr.m_DBMgr.m_LvDB.V_CollectMissionBonus[i + _StartPos].m_SpriteBonus.ToString("n0");
+                CollectListSprite[i].spriteName = m_ControlMgr.m_DBMgr.m_LvDB.V_CollectMissionBonus[i + _StartPos].m_SpriteName;
                 CollectListLab[i].enabled = true;
                 CollectListSprite[i].enabled = true;
                 CollectListSpriteBG[i].enabled = true;
             }
         }
-        else if (m_ControlMgr.m_DBMgr.m_LvDB.V_CollectMissionBonus.Count > _StarPos + m_CollectCount)
+        else if (m_ControlMgr.m_DBMgr.m_LvDB.V_CollectMissionBonus.Count > _StartPos + m_CollectCount)
         {
             for (int i = 0; i < m_CollectCount; i++)
             {
-                CollectListLab[i].text = m_ControlMgr.m_DBMgr.m_LvDB.V_CollectMissionBonus[i + _StarPos].m_SpriteBonus.ToString("n0");
-                CollectListSprite[i].spriteName = m_ControlMgr.m_DBMgr.m_LvDB.V_CollectMissionBonus[i + _StarPos].m_SpriteName;
+                CollectListLab[i].text = m_ControlMgr.m_DBMgr.m_LvDB.V_CollectMissionBonus[i + _StartPos].m_SpriteBonus.ToString("n0");
+                CollectListSprite[i].spriteName = m_ControlMgr.m_DBMgr.m_LvDB.V_CollectMissionBonus[i + _StartPos].m_SpriteName;
                 CollectListLab[i].enabled = true;
                 CollectListSprite[i].enabled = true;
                 CollectListSpriteBG[i].enabled = true;

@@ -29,8 +29,8 @@ public class EndRankInfo_pre : ViewBase
 
     void SetRankInfo()
     {
-        int _topFalg = int.Parse(m_Rank.rank);
-        if (_topFalg > 3)
+        int _rank = int.Parse(m_Rank.rank);
+        if (_rank > 3)
         {
             TopNumIcon.enabled = false;
             TopNumIconOther.enabled = true;
@@ -43,7 +43,7 @@ public class EndRankInfo_pre : ViewBase
             TopNumIcon.enabled = true;
             RankNum.enabled = true;
             RankNum.text = m_Rank.rank;
-            switch(_topFalg)
+            switch(_rank)
             {
                 case 1:
                     TopNumIcon.spriteName = m_Top1Str;
@@ -58,16 +58,16 @@ public class EndRankInfo_pre : ViewBase
             TopNumIcon.MakePixelPerfect();
         }
 
-        long ttpt = long.Parse(m_Rank.pts);
+        long _score = long.Parse(m_Rank.pts);
         if (m_ControlMgr.m_PhoneHelper.IfBigNum)
         {
-            ttpt = ttpt / 10000;
+            _score = _score / 10000;
         }
         else
         {
-            ttpt = ttpt / 100;
+            _score = _score / 100;
         }
-        ScoreNum.text = string.Format(m_ControlMgr.m_DBMgr.F_GetStrById(10065), ttpt.ToString("n0"));
+        ScoreNum.text = string.Format(m_ControlMgr.m_DBMgr.F_GetStrById(10065), _score.ToString("n0"));
         Bonusnum.text = m_Rank.reward;
         NickName.text = m_Rank.Nick;
 
@@ -82,8 +82,8 @@ public class EndRankInfo_pre : ViewBase
 
         if (m_Rank.avatar != "0" && Resources.Load("Icon/" + m_Rank.avatar) != null)
         {
-            Texture2D _atlasTexture = Resources.Load("Icon/" + m_Rank.avatar) as Texture2D;
-            m_ControlMgr.m_AtlasMgr.F_ChangeImageFromTexture2d(HeadIcon, _atlasTexture, "FBICON" + m_Rank.avatar, "AllPngWH", "FBHead");
+            Texture2D _headTexture = Resources.Load("Icon/" + m_Rank.avatar) as Texture2D;
+            m_ControlMgr.m_AtlasMgr.F_ChangeImageFromTexture2d(HeadIcon, _headTexture, "FBICON" + m_Rank.avatar, "AllPngWH", "FBHead");
             HeadIcon.transform.localScale = new Vector3(72, 72, 1);
         }
         else

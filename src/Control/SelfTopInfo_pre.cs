@@ -65,8 +65,8 @@ public class SelfTopInfo_pre : ViewBase
         //加载玩家Icon
         if (m_info.avatar!= "0" && Resources.Load("Icon/" + m_info.avatar) != null)
         {
-            Texture2D _atlasTexture = Resources.Load("Icon/" + m_info.avatar) as Texture2D;
-            m_ControlMgr.m_AtlasMgr.F_ChangeImageFromTexture2d(UserHeadIcon, _atlasTexture, "FBICON" + m_info.avatar, "AllPngWH", "FBHead");
+            Texture2D _headTexture = Resources.Load("Icon/" + m_info.avatar) as Texture2D;
+            m_ControlMgr.m_AtlasMgr.F_ChangeImageFromTexture2d(UserHeadIcon, _headTexture, "FBICON" + m_info.avatar, "AllPngWH", "FBHead");
             UserHeadIcon.transform.localScale = new Vector3(76, 76, 1);
         }
         else

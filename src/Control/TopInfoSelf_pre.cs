@@ -39,20 +39,20 @@ public class TopInfoSelf_pre : ViewBase
 
     public void ReflushTime()
     {
-        int _time1 = 0;
+        int _leftTime = 0;
         if (m_styleLeft == EM_TopStyle.ThisWeek)
         {
-            _time1 = m_ControlMgr.m_DBMgr.m_SettingDB.V_WeekRankTime;
+            _leftTime = m_ControlMgr.m_DBMgr.m_SettingDB.V_WeekRankTime;
         }
         else if (m_styleLeft == EM_TopStyle.ThisMonth)
         {
-            _time1 = m_ControlMgr.m_DBMgr.m_SettingDB.V_MonthRankTime;
+            _leftTime = m_ControlMgr.m_DBMgr.m_SettingDB.V_MonthRankTime;
         }
-        if (_time1 < 0)
+        if (_leftTime < 0)
         {
-            _time1 = 0;
+            _leftTime = 0;
         }
-        TimeSpan _ts = new TimeSpan(0, 0, _time1);
+        TimeSpan _ts = new TimeSpan(0, 0, _leftTime);
         string _strTime = string.Format(m_ControlMgr.m_DBMgr.F_GetStrById(10395), _ts.Days, _ts.Hours, _ts.Minutes, _ts.Seconds);
         UserTime.text = string.Format(m_ControlMgr.m_DBMgr.F_GetStrById(10355), _strTime);
     }
@@ -113,8 +113,8 @@ public class TopInfoSelf_pre : ViewBase
         {
             if (m_info.avatar != "0" && Resources.Load("Icon/" + m_info.avatar) != null)
             {
-                Texture2D _atlasTexture = Resources.Load("Icon/" + m_info.avatar) as Texture2D;
-                m_ControlMgr.m_AtlasMgr.F_ChangeImageFromTexture2d(UserHeadIcon, _atlasTexture, "FBICON" + m_info.avatar, "AllPngWH", "FBHead");
+                Texture2D _headTexture = Resources.Load("Icon/" + m_info.avatar) as Texture2D;
+                m_ControlMgr.m_AtlasMgr.F_ChangeImageFromTexture2d(UserHeadIcon, _headTexture, "FBICON" + m_info.avatar, "AllPngWH", "FBHead");
                 UserHeadIcon.transform.localScale = new Vector3(76, 76, 1);
             }
             else

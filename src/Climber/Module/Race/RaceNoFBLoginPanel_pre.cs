@@ -136,16 +136,16 @@ public class RaceNoFBLoginPanel_pre : ViewBase
     void ShowRaceProg()
     {
 
-        float homeOne = 1.0f - (float)m_raceInfo.m_endLenth / (float)m_raceInfo.m_raceLenth;
+        float progress = 1.0f - (float)m_raceInfo.m_endLenth / (float)m_raceInfo.m_raceLenth;
 
 
-        GameEndProg.sliderValue = homeOne;
+        GameEndProg.sliderValue = progress;
 
-        if (homeOne <= 0.7f)
+        if (progress <= 0.7f)
         {
             ProgBackImg.spriteName = m_GreenBack;
         }
-        else if (homeOne > 0.7 && homeOne <= 0.9f)
+        else if (progress > 0.7 && progress <= 0.9f)
         {
             ProgBackImg.spriteName = m_YellowBack;
         }

@@ -44,12 +44,12 @@ public class RaceRankBox_pre : ViewBase
     void SetRankInfo()
     {
         //---名次---
-        int RankNumLv = int.Parse(m_Rank.rank);
-        if (RankNumLv <= 3)
+        int NowRank = int.Parse(m_Rank.rank);
+        if (NowRank <= 3)
         {
             RankNum.enabled = false;
             RankBack.spriteName = m_RankTop;
-            switch (RankNumLv)
+            switch (NowRank)
             {
                 case 1:
                     {

@@ -41,18 +41,14 @@ public class RaceStartRacePanel_pre : ViewBase
         else
         {
             F_SelfRacePlayerInfoHide();
-            int thsi_self_index = m_ControlMgr.m_DBMgr.m_RaceDB.F_GetSelfRankIndex();
-
-            PlayerInfo_1.F_InitRacePlayer(thsi_self_index);
+            PlayerInfo_1.F_InitRacePlayer(m_ControlMgr.m_DBMgr.m_RaceDB.F_GetSelfRankIndex());
         }
 
     }
 
     public void F_SelfRacePlayerInfo()
     {
-        int thsi_self_index = m_ControlMgr.m_DBMgr.m_RaceDB.F_GetSelfRankIndex();
-
-        PlayerInfo_1.F_InitRacePlayer(thsi_self_index);
+        PlayerInfo_1.F_InitRacePlayer(m_ControlMgr.m_DBMgr.m_RaceDB.F_GetSelfRankIndex());
         PlayerInfo_1.m_IfNotEff = false;
         PlayerInfo_2.m_IfNotEff = false;
         PlayerInfo_3.m_IfNotEff = false;
